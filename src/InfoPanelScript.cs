@@ -207,7 +207,7 @@ public class InfoPanelScript : MonoBehaviour
 
     void OnDisable()
     {
-        EventMsgMgr.RegisterEvent(MessageDefine.ZhuXiao, ZhuXiaoCallBack);
+        EventMsgMgr.RemoveEvent(MessageDefine.ZhuXiao, ZhuXiaoCallBack);
     }
 
     /// <summary>

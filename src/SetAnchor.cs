@@ -4,7 +4,6 @@
  * the scene size from SetSceneSize.
  */
 using ET;
-using Protobuf;
 using UnityEngine;
 
 public class SetAnchor : MonoBehaviour

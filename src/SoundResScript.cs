@@ -34,6 +34,8 @@ public class SoundResScript : MonoBehaviour
         }
         GetComponent<AudioSource>().PlayOneShot(audioClips[index]);
     }
+    public enum SoundId { BIG_CLAP = 2, CRY = 3 }
+    public void PlaySound(SoundId id) { PlaySound((int)id); }
     public void StopSound()
     {
         GetComponent<AudioSource>().Stop();

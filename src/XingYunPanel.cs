@@ -17,7 +17,6 @@ using ByteDance.Union;
 using ET;
 using System.Globalization;
 using System.Collections.Generic;
-using US;
 
 public class XingYunPanel : MonoBehaviour
 {
@@ -247,6 +246,7 @@ public class XingYunPanel : MonoBehaviour
         {
             VideoInfo.SetClear();
             Debug.Log("获取视频红包成功!");
+            PlayerPrefs.SetInt(GlobalOperate.GetUserData("id") + "_XingYun_" + QianDaoPanel.GetNetDateTime().ToString("yyyyMMdd"), 1);
             AdFunctionScript.Instance.isLoading = 1;
             ET.AndroidUnity.au.RequestServer("getValue", ET.MessageDefine.GetValue);
             string haoBao = JsonOperation.GetJsonData(msg, "hongbao");

@@ -4,7 +4,6 @@
  * remaining-uses badge and the price label, clears the UIToggle, activates the object and hooks
  * the toggle's change event. The two hooks differ only in which log text they upload.
  */
-using QFramework;
 using System.Collections.Generic;
 using UnityEngine;
 namespace ET

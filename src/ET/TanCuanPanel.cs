@@ -933,6 +933,7 @@ namespace ET
                 }
                 if (VideoInfo.GetVideoPoint() == 0)
                 {
+                    PlayerPrefs.SetInt(GlobalOperate.GetUserData("id") + "_QiPao", Math.Min(PlayerPrefs.GetInt(GlobalOperate.GetUserData("id") + "_QiPao") + 1, 20));
                     string id = JsonOperation.GetJsonData(str, "id");
                     string is_low = JsonOperation.GetJsonData(str, "is_low");
                     VideoInfo.hongBaoId = id;

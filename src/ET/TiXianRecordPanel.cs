@@ -5,7 +5,7 @@
  * view and may schedule an interstitial; OnDisable unsubscribes and restores the banner, so the
  * two must stay paired.
  */
-using AndroidUnity;
+using static ET.AndroidUnity;
 using ByteDance.Union;
 using System.Collections.Generic;
 using UnityEngine;
@@ -153,8 +153,8 @@ namespace ET
                         items.Add(item);
                     }
                 }
-                // The pool order is reversed on every reply before the rows are filled.
-                items.Reverse();
+                // The records are shown last first: the reply's last record fills the first row.
+                dics.Reverse();
                 for (int i = 0; i < items.Count; i++)
                 {
                     if (i < dics.Count)

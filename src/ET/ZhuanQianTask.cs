@@ -4,7 +4,6 @@
  * through an Android static call. Callers must call SetDicInfo before enabling the card, because
  * OnDisable clears every field and OnEnable shows nothing while dic is null.
  */
-using AndroidUnity;
 using ByteDance.Union;
 using System.Collections;
 using System.Collections.Generic;
