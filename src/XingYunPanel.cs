@@ -305,15 +305,15 @@ public class XingYunPanel : MonoBehaviour
     }
 
     /// <summary>
-    /// Shows the +amount label, hides the claim button and shows the accept button before
+    /// Shows the +amount label, hides the claim panel and shows the accept panel before
     /// activating the popup, then applies the reply's user object when one is present.
     /// </summary>
     public void SetHongBaoOnCallBack(string js,string haoBao)
     {
         panel3.transform.Find("Label").GetComponent<UILabel>().text = "+" + haoBao;
         panel3.transform.Find("Label").gameObject.SetActive(true);
-        lingQuBtn.gameObject.SetActive(false);
-        shouXiaBtn.gameObject.SetActive(true);
+        lingQuPanel.gameObject.SetActive(false);
+        shouXiaPanel.gameObject.SetActive(true);
         GlobalOperate.SetUIID(panel3.transform.Find("PlayerID").GetComponent<UILabel>());
         panel3.gameObject.SetActive(true);
         JsonData user = JsonOperation.GetJsonDataByKey(js, "user");
@@ -583,7 +583,7 @@ public class XingYunPanel : MonoBehaviour
 
     /// <summary>
     /// Puts the popup into its claim state, with the amount hidden, the claim panel shown and the
-    /// accept panel hidden; SetHongBaoOnCallBack switches the buttons once the server confirms the
+    /// accept panel hidden; SetHongBaoOnCallBack switches the panels once the server confirms the
     /// reward.
     /// </summary>
     public void SetLingQuPanel3()

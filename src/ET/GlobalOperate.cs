@@ -34,6 +34,7 @@ namespace ET
         void Awake()
         {
             instance = this;
+            lastBtnTime = -1f;   // the app starts: no click accepted yet
             UILoginPanel = transform.Find("UILoginPanel").gameObject;
             UIMainPanel = transform.Find("UIMainPanel").gameObject;
             EventMsgMgr.RegisterEvent(MessageDefine.GetValue, GetValueCallBack);
