@@ -55,7 +55,6 @@ namespace UnityEngine
             foreach (MonoBehaviour mb in live) if (mb.started && Runs(mb)) Lifecycle.Call(mb, "Update");
             foreach (Coroutine c in coroutines.ToArray()) if (!c.done && c.Ready()) Step(c);
             coroutines.RemoveAll(c => c.done);
-            foreach (MonoBehaviour mb in live) if (mb.started && Runs(mb)) Lifecycle.Call(mb, "LateUpdate");
             foreach (MonoBehaviour mb in live) if (mb.started && Runs(mb)) Lifecycle.Call(mb, "OnGUI");
 
             foreach (KeyValuePair<Object, float> d in destroyQueue.ToArray())

@@ -124,13 +124,6 @@ namespace UnityEngine
             return false;
         }
 
-        public T[] GetComponents<T>()
-        {
-            List<T> list = new List<T>();
-            foreach (Component c in components) if (c is T found && !c.destroyed) list.Add(found);
-            return list.ToArray();
-        }
-
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
         public Component AddComponent(Type type)
@@ -169,7 +162,6 @@ namespace UnityEngine
 
         public T GetComponent<T>() { return owner.GetComponent<T>(); }
         public bool TryGetComponent<T>(out T component) { return owner.TryGetComponent(out component); }
-        public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
         public void SendMessage(string methodName) { owner.SendMessage(methodName); }
         public void SendMessage(string methodName, object value) { owner.SendMessage(methodName, value); }
     }
@@ -238,12 +230,6 @@ namespace UnityEngine
         public Vector3 localPosition;
         public Vector3 localScale = Vector3.one;
 
-        public Vector3 position
-        {
-            get { return parentTransform == null ? localPosition : parentTransform.position + localPosition; }
-            set { localPosition = parentTransform == null ? value : value - parentTransform.position; }
-        }
-
         public Vector3 eulerAngles
         {
             get { return new Vector3(Quaternion.Wrap(euler.x), Quaternion.Wrap(euler.y), Quaternion.Wrap(euler.z)); }
@@ -264,8 +250,6 @@ namespace UnityEngine
             set { SetParent(value); }
         }
 
-        public int childCount { get { return children.Count; } }
-        public Transform GetChild(int index) { return children[index]; }
         public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
         public void SetParent(Transform p) { SetParent(p, true); }

@@ -11,11 +11,11 @@ public class InfoTests
     public void MainInfo_NormalBuildShowsServerData_ReviewBuildHidesMoneyAndAds()
     {
         BannerAdMng.isShowBanner = false;
-        LoginFlow.Start();
+        Play.Start();
         Play.Server.Settings.startCoins = 12345;
         Play.Server.Settings.startBalance = 1.5;
         Play.Server.Settings.startStamina = 7;
-        LoginFlow.SignIn();
+        Play.SignIn();
         Assert.Equal("12345", Play.Label("Info/Panel/Money1/Label"));
         Assert.Equal("1.50元", Play.Label("Info/Panel/Money2/Label"));
         Assert.Equal("7", Play.Label("Info/Panel/Pow/Label"));
@@ -29,9 +29,9 @@ public class InfoTests
 
         // Review build: coins, stamina and level kept on the phone; no banner, native ad or QQ setting applied.
         BannerAdMng.isShowBanner = false;
-        LoginFlow.Start(isPut: true);
+        Play.Start(isPut: true);
         Play.Server.Settings.startCoins = 12345;
-        LoginFlow.SignIn();
+        Play.SignIn();
         Assert.Equal("0", Play.Label("Info/Panel/Money1/Label"));
         Assert.Equal("10", Play.Label("Info/Panel/Pow/Label"));
         Assert.Equal("0", Play.Label("Info/Panel/LvLabel"));
@@ -43,7 +43,7 @@ public class InfoTests
     [Fact]
     public void PlayerInfo_SoundToggles_AgreementViews_AccountDeletion()
     {
-        LoginFlow.Login();
+        Play.Login();
         Play.Click("Info/Panel/IconFrame");
         Assert.True(Play.Active("InfoPanel/Panel"));
         Assert.Equal("玩家" + Play.Player.id, Play.Label("InfoPanel/Panel/NickName"));
@@ -86,9 +86,9 @@ public class InfoTests
     [Fact]
     public void QQGroupPopup_FromMainScreen()
     {
-        LoginFlow.Start();
+        Play.Start();
         Play.Server.Settings.showQq = 1;
-        LoginFlow.SignIn();
+        Play.SignIn();
         MainGameUI game = MainGameUI.instance;
         Play.Click("UIMainPanel/EnterQQ");
         Assert.True(Play.Active("EnterQQPanel/Panel"));

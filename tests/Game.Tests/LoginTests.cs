@@ -6,32 +6,6 @@ using ET;
 using UnityEngine;
 using Xunit;
 
-public static class LoginFlow
-{
-    /// <summary>Play.Start, with GlobalOperate.isLogin (a static that survives the scene) cleared.</summary>
-    public static void Start(bool isPut = false)
-    {
-        Play.Start(isPut);
-        GlobalOperate.isLogin = false;
-    }
-
-    /// <summary>Agrees to the terms and taps the WeChat sign-in.</summary>
-    public static void SignIn()
-    {
-        if (Play.Find("XieYiDilog/XieYiCheLue/AgreeBtn") != null) Play.Click("XieYiDilog/XieYiCheLue/AgreeBtn");
-        if (!Play.Toggle("XieYiCheck")) Play.Click("XieYiCheck");
-        Play.Click("WXLogin");
-        Play.Wait(1);
-    }
-
-    public static void Login(bool isPut = false)
-    {
-        Start(isPut);
-        SignIn();
-        Assert.True(GlobalOperate.isLogin);
-    }
-}
-
 public class LoginTests
 {
     const string AgreeFirst = "请查看并同意用户协议和隐私政策！";
@@ -53,7 +27,7 @@ public class LoginTests
         try
         {
             Screen.width = 1080; Screen.height = 2340;   // s_w 1.44 < s_h 1.754: fits the width
-            LoginFlow.Start();
+            Play.Start();
             Assert.True(Play.Active("UILoginPanel/XieYiDilog"));
             Assert.True(Play.Active("UILoginPanel/WXLogin"));
             Assert.False(Play.Toggle("XieYiCheck"));
@@ -67,11 +41,11 @@ public class LoginTests
             Assert.Equal(1.44f, GameObject.Find("UI Root").transform.Find("Scene/UI/UILoginPanel/YinSiPanel/Canvas/Image").localScale.y, 3);
 
             AndroidPhone.Settings.statusBarHeight = 63;
-            LoginFlow.SignIn();
+            Play.SignIn();
             Assert.Contains("getStatusBarHeight的高度为：63", logs.Lines);
 
             Screen.width = 1080; Screen.height = 1334;   // s_w 1.44 > s_h 1: fits the height
-            LoginFlow.Start();
+            Play.Start();
             Assert.Equal(1334, GameObject.Find("UI Root").GetComponent<UIRoot>().manualHeight);
             Assert.Equal(1f, Play.Find("UI Root/Scene").transform.localScale.x, 3);
         }
@@ -84,7 +58,7 @@ public class LoginTests
     [Fact]
     public void AgreementDialog_AndItsTextViews()
     {
-        LoginFlow.Start();
+        Play.Start();
         // Both text views open from the dialog and from the login screen; Agree closes them, Don't agree quits.
         foreach (string[] v in new[] { new[] { "XieYiCheLue/YongHuBtn", "XieYiPanel" }, new[] { "XieYiCheLue/YinSiBtn", "YinSiPanel" },
                                        new[] { "UILoginPanel/YongHuXieYi", "XieYiPanel" }, new[] { "UILoginPanel/YinSiZhengChe", "YinSiPanel" } })
@@ -109,7 +83,7 @@ public class LoginTests
         Assert.Equal("Agreee", PlayerPrefs.GetString("YongHuXieYi"));
 
         // The review build leaves the check for the player to tick.
-        LoginFlow.Start(isPut: true);
+        Play.Start(isPut: true);
         Play.Click("XieYiCheLue/AgreeBtn");
         Assert.False(Play.Active("XieYiDilog"));
         Assert.False(Play.Toggle("XieYiCheck"));
@@ -118,7 +92,7 @@ public class LoginTests
     [Fact]
     public void SignIn_NeedsAgreementAndPermissions_ThenReachesMainScreen()
     {
-        LoginFlow.Start();
+        Play.Start();
         AndroidPhone.Settings.permissionsGranted = false;
         Play.Click("XieYiCheLue/AgreeBtn");
         Play.Click("XieYiCheck");                     // untick
@@ -153,15 +127,15 @@ public class LoginTests
     [Fact]
     public void SignIn_OffersUpdateOnlyForNewerVersion()
     {
-        LoginFlow.Start();                            // the phone has 1.0.0
+        Play.Start();                            // the phone has 1.0.0
         Play.Server.Settings.latestVersion = "0.9.9";
-        LoginFlow.SignIn();
+        Play.SignIn();
         Assert.True(GlobalOperate.isLogin);
         Assert.False(Play.Active("UpdateGamePanel"));
 
-        LoginFlow.Start();
+        Play.Start();
         Play.Server.Settings.latestVersion = "1.1.0";
-        LoginFlow.SignIn();
+        Play.SignIn();
         Assert.False(GlobalOperate.isLogin);
         Assert.True(Play.Active("UILoginPanel/UpdateGamePanel"));
         Play.Click("UpdateGamePanel/Panel/AgreeBtn");
@@ -174,7 +148,7 @@ public class LoginTests
     [Fact]
     public void ClickThrottle_AcceptsOneClickPerHalfSecond()
     {
-        LoginFlow.Start();
+        Play.Start();
         Play.Click("XieYiCheLue/AgreeBtn");
         Play.Click("XieYiCheck");                     // untick: each accepted sign-in tap toasts
         int before = ToastManager.Instance.Toasts.Count;
@@ -192,7 +166,7 @@ public class LoginTests
     public void Reply60001_GoesToMonitorRequest()
     {
         using LogCapture logs = new LogCapture();
-        LoginFlow.Login();
+        Play.Login();
         VideoInfo.key = "";
         VideoInfo.show_etime_point = 0;
         Singeton<AdFunctionScript>.Instance.isLoading = 1;

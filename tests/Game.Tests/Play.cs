@@ -30,11 +30,17 @@ public static class Play
     public static void Login(bool isPut = false)
     {
         Start(isPut);
+        SignIn();
+        Assert.True(GlobalOperate.isLogin);
+    }
+
+    /// <summary>Agrees to the terms and taps the WeChat sign-in.</summary>
+    public static void SignIn()
+    {
         if (Find("XieYiDilog/XieYiCheLue/AgreeBtn") != null) Click("XieYiDilog/XieYiCheLue/AgreeBtn");
         if (!Toggle("XieYiCheck")) Click("XieYiCheck");
         Click("WXLogin");
         Wait(1);
-        Assert.True(GlobalOperate.isLogin);
     }
 
     public static GameObject Find(string path) { return GameHost.Find(path); }
