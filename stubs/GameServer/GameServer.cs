@@ -3,7 +3,6 @@
 // (0 = ok) and errmsg, computed from the player's state, the parameters and the settings
 // (server.json). Coins (hongbao) are 10000 to one yuan; money (prices, balance) is in yuan.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
@@ -69,7 +68,6 @@ public class GameServer
     {
         public int id;
         public string code;
-        public string channel;
         public string token;
         public string nickname;
         public long hongbao;
@@ -164,7 +162,7 @@ public class GameServer
             {
                 Dictionary<string, string> args = ReadArgs(context.Request);
                 lock (Players)
-                    body = Encoding.UTF8.GetBytes(Json(Reply(path, args)));
+                    body = Encoding.UTF8.GetBytes(JsonMapper.ToJson(Reply(path, args)));
             }
         }
         catch (Exception e)
@@ -197,7 +195,7 @@ public class GameServer
     Dictionary<string, object> Reply(string method, Dictionary<string, string> args)
     {
         if (method == "wxLogin")
-            return WxLogin(Arg(args, "code"), Arg(args, "channel_id"));
+            return WxLogin(Arg(args, "code"));
         if (method == "getUpdataBaoDownAddress")
             return Ok("value", Url + "download/game_" + Settings.latestVersion + ".apk");
         Player p = FindPlayer(Arg(args, "token"));
@@ -262,7 +260,7 @@ public class GameServer
                 return Ok();
             case "cashlist":
                 return Ok("tixian_num", p.cashLogs.Count,
-                    "data", Settings.cashOptions.Select(o => D("id", o.id, "price", Text((decimal)o.price), "limit", Left(p, o))),
+                    "data", Settings.cashOptions.Select(o => D("id", o.id, "price", Text((decimal)o.price), "limit", Left(p, o))).ToList(),
                     "tx_type", new[] { D("id", 1) });
             case "isDoCash":
                 if (p.hongbao < Coins(Money(args, "money")))
@@ -288,18 +286,18 @@ public class GameServer
                 return Ok("balance", Text(p.balance));
             case "cashlog":
                 return Ok("data", p.cashLogs.Select(c => D("types", "wx", "uid", p.id, "money", Text(c.money),
-                    "time", c.time.ToString("yyyy-MM-dd HH:mm:ss"), "status", c.status)));
+                    "time", c.time.ToString("yyyy-MM-dd HH:mm:ss"), "status", c.status)).ToList());
             case "getMissionList":
                 return Ok("balance", Text(p.balance), "msg", Settings.missionMsg,
                     "mission", Settings.missions.Select(m => D("id", m.id, "icon", Url + "icon/" + m.id + ".png",
                         "name", m.name, "desc", m.desc, "amount", m.amount, "type", m.type, "link", m.link,
-                        "channel_id", m.channel_id, "createtime", m.createtime)));
+                        "channel_id", m.channel_id, "createtime", m.createtime)).ToList());
             default:
                 return Fail("未知接口：" + method);
         }
     }
 
-    Dictionary<string, object> WxLogin(string code, string channel)
+    Dictionary<string, object> WxLogin(string code)
     {
         if (string.IsNullOrEmpty(code))
             return Fail("微信登录失败");
@@ -309,7 +307,7 @@ public class GameServer
             int id = ++nextId;
             p = new Player
             {
-                id = id, code = code, channel = channel, token = Guid.NewGuid().ToString("N"), nickname = "玩家" + id,
+                id = id, code = code, token = Guid.NewGuid().ToString("N"), nickname = "玩家" + id,
                 hongbao = Settings.startCoins, balance = (decimal)Settings.startBalance, shandian = Settings.startStamina
             };
             Players[p.token] = p;
@@ -411,33 +409,5 @@ public class GameServer
     static Dictionary<string, object> Fail(string errmsg, params object[] keysAndValues)
     {
         return D(new object[] { "errcode", 1, "errmsg", errmsg }.Concat(keysAndValues).ToArray());
-    }
-
-    // JSON text, non-ASCII characters written as they are (the reply is UTF-8).
-    static string Json(object value)
-    {
-        if (value == null)
-            return "null";
-        if (value is string s)
-        {
-            var sb = new StringBuilder("\"");
-            foreach (char c in s)
-            {
-                if (c == '"' || c == '\\')
-                    sb.Append('\\').Append(c);
-                else if (c < ' ')
-                    sb.Append("\\u").Append(((int)c).ToString("x4"));
-                else
-                    sb.Append(c);
-            }
-            return sb.Append('"').ToString();
-        }
-        if (value is bool b)
-            return b ? "true" : "false";
-        if (value is Dictionary<string, object> d)
-            return "{" + string.Join(",", d.Select(kv => Json(kv.Key) + ":" + Json(kv.Value))) + "}";
-        if (value is IEnumerable list)
-            return "[" + string.Join(",", list.Cast<object>().Select(Json)) + "]";
-        return Convert.ToString(value, CultureInfo.InvariantCulture);
     }
 }

@@ -34,11 +34,6 @@ namespace UnityEngine
             EngineLoop.QueueDestroy(obj, Time.time + t);
         }
 
-        public static T Instantiate<T>(T original) where T : Object
-        {
-            return (T)(Object)Cloner.Clone((GameObject)(Object)original, null);
-        }
-
         public static GameObject Instantiate(GameObject original, Transform parent)
         {
             return Cloner.Clone(original, parent);
@@ -53,7 +48,6 @@ namespace UnityEngine
         internal bool active = true;
         readonly Transform tr;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name)
         {
             this.name = name;
@@ -161,9 +155,6 @@ namespace UnityEngine
         public override string name { get { return owner.name; } set { owner.name = value; } }
 
         public T GetComponent<T>() { return owner.GetComponent<T>(); }
-        public bool TryGetComponent<T>(out T component) { return owner.TryGetComponent(out component); }
-        public void SendMessage(string methodName) { owner.SendMessage(methodName); }
-        public void SendMessage(string methodName, object value) { owner.SendMessage(methodName, value); }
     }
 
     public class Behaviour : Component
