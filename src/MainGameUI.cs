@@ -552,6 +552,7 @@ public class MainGameUI : MonoBehaviour
                 SetFenShu(100);
                 SetPlayerLevelAdd();
                 SetDingDang();
+                SetDingDangUI();
             }
             else
             {

@@ -381,16 +381,19 @@ public class MeiRiPanel : MonoBehaviour
 		{
 			PlayerPrefs.SetInt(GlobalOperate.GetUserData("id") + "_QiPao_" + today.ToString("yyyyMMdd") + "_QiPaoLingJiang", 1);
 			LingQuDeleteQiPao();
+			GetQiPao();
 		}
 		else if (index == 2)
 		{
 			PlayerPrefs.SetInt(GlobalOperate.GetUserData("id") + "_XingYun_" + today.ToString("yyyyMMdd") + "_XingYunLingJiang", 1);
 			XingYunPanel.LingQuDeleteXingYun();
+			GetXingYun();
 		}
 		else if (index == 3)
 		{
 			PlayerPrefs.SetInt(GlobalOperate.GetUserData("id") + "_QianDao_" + today.ToString("yyyyMMdd") + "_QianDaoLingJiang", 1);
 			QianDaoPanel.LingQuDeleteQianDao();
+			GetQianDaodata();
 		}
 	}
 

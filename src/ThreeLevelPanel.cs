@@ -5,6 +5,7 @@
  * and calls SetCorPause on MainGameUI.instance. Closing kills the countdown so a hidden popup does
  * not roll for an ad.
  */
+using DG.Tweening;
 using ET;
 using System.Collections;
 using System.Collections.Generic;

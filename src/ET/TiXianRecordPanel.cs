@@ -137,6 +137,8 @@ namespace ET
                     noRecord.gameObject.SetActive(true);
                     return;
                 }
+                grid.gameObject.SetActive(true);
+                noRecord.gameObject.SetActive(false);
 
                 if (items == null)
                 {

@@ -29,14 +29,6 @@ namespace DG.Tweening
             return left;
         }
 
-        // Stops the tween; with complete it first jumps to the end and completes.
-        public void Kill(bool complete = false)
-        {
-            if (!active) return;
-            if (complete) Advance(float.PositiveInfinity);
-            active = false;
-            DOTween.tweens.Remove(this);
-        }
     }
 
     public class Tweener : Tween
@@ -109,6 +101,18 @@ namespace DG.Tweening
                 dt = left;
             }
             return Finish(dt);
+        }
+    }
+
+    public static class TweenExtensions
+    {
+        // Stops the tween; with complete it first jumps to the end and completes. A null tween is left alone.
+        public static void Kill(this Tween t, bool complete = false)
+        {
+            if (t == null || !t.active) return;
+            if (complete) t.Advance(float.PositiveInfinity);
+            t.active = false;
+            DOTween.tweens.Remove(t);
         }
     }
 
@@ -246,10 +250,6 @@ namespace DG.Tweening.Core
     public class TweenerCore<T1, T2, TPlugOptions> : Tweener where TPlugOptions : struct
     {
         internal TweenerCore(float duration, Func<Action<float>> startup) : base(duration, startup) { }
-
-        // Also members, for callers that chain them without `using DG.Tweening;` (ThreeLevelPanel).
-        public TweenerCore<T1, T2, TPlugOptions> SetEase(Ease ease) { return TweenSettingsExtensions.SetEase(this, ease); }
-        public TweenerCore<T1, T2, TPlugOptions> OnComplete(TweenCallback action) { return TweenSettingsExtensions.OnComplete(this, action); }
     }
 
     // The hidden updater: advances every running tween by the frame time.

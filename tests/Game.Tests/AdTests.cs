@@ -268,8 +268,9 @@ public class AdTests : IDisposable
             Assert.Equal(c.panel != null, Play.Active("ThreeLevelPanel/Panel"));
             foreach (string p in new[] { "Panel1", "Panel2", "Panel3" })
                 Assert.Equal(p == c.panel, Play.Active(Warning + p));
-            if (c.panel != null) Play.Click(Warning + "CloseBtn");
+            if (c.panel != null) Play.Click(Warning + (c.panel == "Panel3" ? "ConfirmBtn" : "CloseBtn"));
         }
+        Assert.DoesNotContain(log, l => l.Contains("Exception"));   // closed before any countdown ran
     }
 
     [Fact]

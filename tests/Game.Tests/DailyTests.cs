@@ -77,8 +77,7 @@ public class DailyTests
         Assert.Equal(coins + Play.Server.Settings.redPacketCoins, Play.Player.hongbao);
         Assert.False(PlayerPrefs.HasKey(Key("_QiPao")));
         Play.Click("MeiRiTask/Panel3/ShouXiaPanel/TiXianBtn");
-        OpenTasks();
-        AssertTask(1, "已完成", "YiLingQuBtn");
+        AssertTask(1, "已完成", "YiLingQuBtn");   // redrawn at once: no second claim
     }
 
     [Fact]
@@ -104,8 +103,7 @@ public class DailyTests
         Assert.True(Play.Active("MeiRiTask/Panel3/Label"));
         Assert.Equal(coins + Play.Server.Settings.redPacketCoins, Play.Player.hongbao);
         for (int d = 0; d >= -2; d--) Assert.False(PlayerPrefs.HasKey(Key("_XingYun_" + Day(d))));
-        OpenTasks();
-        AssertTask(2, "已完成", "YiLingQuBtn");
+        AssertTask(2, "已完成", "YiLingQuBtn");   // redrawn at once: no second claim
     }
 
     [Fact]
@@ -124,8 +122,7 @@ public class DailyTests
         Assert.True(Play.Active("MeiRiTask/Panel3/Label"));
         for (int d = 0; d >= -6; d--) Assert.False(PlayerPrefs.HasKey(Key("_QianDao_" + Day(d))));
         Assert.True(PlayerPrefs.HasKey(Key("_QianDao_" + Day(-7))));
-        OpenTasks();
-        AssertTask(3, "已完成", "YiLingQuBtn");
+        AssertTask(3, "已完成", "YiLingQuBtn");   // redrawn at once: no second claim
     }
 
     [Fact]

@@ -214,8 +214,11 @@ public class GameTests
 
         string done = "0-1-10-10-1-2-10-10-2-3-10-10-3-4-10-10-4-5-10-10";
         PlayerPrefs.SetString(OrderKey, done);
+        Game.SetDingDangUI();
+        Assert.Equal("10/10", Play.Label("DingDangPanel/Sprite/Item0/Label"));
         Play.Click(lingQu);
         Assert.Equal("订单已完成，获取100积分！", Play.Toast);
+        Assert.All(Enumerable.Range(0, 5), i => Assert.Equal("0/10", Play.Label("DingDangPanel/Sprite/Item" + i + "/Label")));
         Assert.Equal("100", Play.Label("Info/Panel/Money1/Label"));
         Assert.Equal("1", Play.Label("Info/Panel/LvLabel"));
         string[] fresh = PlayerPrefs.GetString(OrderKey).Split('-');

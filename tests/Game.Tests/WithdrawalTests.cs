@@ -167,6 +167,10 @@ public class WithdrawalTests
     public void CashLog_NewestFirstAndTheSameOrderEachOpening()
     {
         Open(0);
+        Play.Click(Panel + "Panel1/TiXianRecordBtn");
+        Assert.True(Play.Active("TiXianRecordPanel/Scroll View/Label"));
+        Assert.False(Play.Active("TiXianRecordPanel/Scroll View/Grid"));
+        Play.Click("TiXianRecordPanel/CloseBtn");
         GameServer.Player p = Play.Player;
         DateTime t = new DateTime(2026, 1, 2, 3, 4, 5);
         p.cashLogs.Add(new GameServer.CashLog { money = 0.3m, time = t, status = 1 });
@@ -180,6 +184,8 @@ public class WithdrawalTests
         };
         Play.Click(Panel + "Panel1/TiXianRecordBtn");
         Assert.Equal(shown, Rows());
+        Assert.True(Play.Active("TiXianRecordPanel/Scroll View/Grid"));
+        Assert.False(Play.Active("TiXianRecordPanel/Scroll View/Label"));
         Play.Click("TiXianRecordPanel/CloseBtn");
         Assert.False(Play.Active("TiXianRecordPanel"));
         Play.Click(Panel + "Panel1/TiXianRecordBtn");
