@@ -1,4 +1,6 @@
-// The project's singleton base: one instance of T, made on first use.
+/*
+ * The project's singleton base: one instance of T, made on first use.
+ */
 namespace ET
 {
     public class Singeton<T> where T : new()
@@ -9,7 +11,10 @@ namespace ET
         {
             get
             {
-                if (instance == null) instance = new T();
+                if (instance == null)
+                {
+                    instance = new T();
+                }
                 return instance;
             }
         }

@@ -83,9 +83,8 @@ namespace ByteDance.Union
 
     public class ABUUserInfoForSegment
     {
-        public string userID, channel, subChannel, userGroup;
+        public string userID, channel;
         public int age;
-        public ABUUserInfoGender gender;
         public Dictionary<string, string> customDataDictionary;
 
         public class Builder
@@ -94,10 +93,10 @@ namespace ByteDance.Union
 
             public Builder SetUserID(string value) { info.userID = value; return this; }
             public Builder SetChannel(string value) { info.channel = value; return this; }
-            public Builder SetSubChannel(string value) { info.subChannel = value; return this; }
-            public Builder SetUserGroup(string value) { info.userGroup = value; return this; }
+            public Builder SetSubChannel(string value) { return this; }
+            public Builder SetUserGroup(string value) { return this; }
             public Builder SetAge(int value) { info.age = value; return this; }
-            public Builder SetGender(ABUUserInfoGender value) { info.gender = value; return this; }
+            public Builder SetGender(ABUUserInfoGender value) { return this; }
             public Builder setCustomDataDictionary(Dictionary<string, string> value) { info.customDataDictionary = value; return this; }
             public ABUUserInfoForSegment Build() { return info; }
         }

@@ -65,21 +65,18 @@ namespace ByteDance.Union
 
         public MediationVideoOption getTTVideoOption(bool useExpress2IfCanForGDT, bool muted)
         {
-            return new MediationVideoOption { useExpress2IfCanForGDT = useExpress2IfCanForGDT, muted = muted };
+            return new MediationVideoOption();
         }
 
         public MediationVideoOption getRewardTTVideoOption(bool muted)
         {
-            return new MediationVideoOption { muted = muted };
+            return new MediationVideoOption();
         }
 
         public object getAdmobNativeAdOptions() { return new object(); }
     }
 
-    public class MediationVideoOption
-    {
-        public bool useExpress2IfCanForGDT, muted;
-    }
+    public class MediationVideoOption { }
 
     /// <summary>Java class com.bytedance.ad.sdk.mediation.FeedAdManager: the express feed frame,
     /// the screen's width and two thirds of it high.</summary>

@@ -41,6 +41,7 @@ public class GameServer
         public long startCoins;
         public int startStamina;
         public double startBalance;             // trial balance, yuan
+        public int accountStatus = 1;           // a new player's account status: 2 = banned
         public long redPacketCoins;
         public long lowRedPacketCoins;          // a red packet of a video whose ecpm is below lowEcpm
         public double lowEcpm;
@@ -308,7 +309,8 @@ public class GameServer
             p = new Player
             {
                 id = id, code = code, token = Guid.NewGuid().ToString("N"), nickname = "玩家" + id,
-                hongbao = Settings.startCoins, balance = (decimal)Settings.startBalance, shandian = Settings.startStamina
+                hongbao = Settings.startCoins, balance = (decimal)Settings.startBalance, shandian = Settings.startStamina,
+                accountstatus = Settings.accountStatus
             };
             Players[p.token] = p;
         }

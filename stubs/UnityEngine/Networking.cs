@@ -6,10 +6,7 @@ using System.Text;
 
 namespace UnityEngine.Networking
 {
-    public class UnityWebRequestAsyncOperation : AsyncOperation
-    {
-        public UnityWebRequest webRequest { get; internal set; }
-    }
+    public class UnityWebRequestAsyncOperation : AsyncOperation { }
 
     public class DownloadHandler
     {
@@ -78,7 +75,7 @@ namespace UnityEngine.Networking
                 error = e.Message;
             }
             isDone = true;
-            return new UnityWebRequestAsyncOperation { webRequest = this, isDone = true };
+            return new UnityWebRequestAsyncOperation { isDone = true };
         }
 
         public void Dispose() { }

@@ -235,23 +235,9 @@ namespace UnityEngine
             set { euler = value.eulerAngles; }
         }
 
-        public Transform parent
-        {
-            get { return parentTransform; }
-            set { SetParent(value); }
-        }
+        public Transform parent { get { return parentTransform; } }
 
         public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
-
-        public void SetParent(Transform p) { SetParent(p, true); }
-
-        public void SetParent(Transform p, bool worldPositionStays)
-        {
-            List<GameObject> tree = Lifecycle.Subtree(gameObject);
-            List<bool> before = tree.ConvertAll(g => g.activeInHierarchy);
-            Attach(p);
-            Lifecycle.Apply(tree, before);
-        }
 
         internal void Attach(Transform p)
         {

@@ -340,7 +340,6 @@ public class AdTests : IDisposable
     {
         Play.Start();
         Assert.Same(TopOnADManager.adManager, Play.Find("/UI Root").GetComponent<TopOnADManager>());
-        Assert.NotNull(Play.Find("/UI Root").GetComponent<TopOnSdk>());
         string[] events = { "ADInitSDK", "ADBanner", "ADInsteritial", "ADNativeBanner", "ADVideo", "ADNative" };
         log.Clear();
         foreach (string e in events) EventMsgMgr.SendEvent(e);

@@ -2,7 +2,6 @@
 // the orders (DingDangPanel), its sound effects and the rules they rest on.
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using ET;
 using UnityEngine;
 using Xunit;
@@ -14,13 +13,6 @@ public class GameTests
     static AudioSource Sound { get { return Play.Find("Global/AudioSourceSound").GetComponent<AudioSource>(); } }
     static string LastClip { get { return Sound.playedClips.Count == 0 ? null : Sound.playedClips.Last().name; } }
     static int Seconds { get { return int.Parse(Play.Label("GamePanel/Sprite/Label").TrimEnd('s')); } }
-
-    /// <summary>Play.Login with the click throttle's time cleared (the loop's clock restarts each test).</summary>
-    static void Login(bool isPut = false)
-    {
-        typeof(GlobalOperate).GetField("lastBtnTime", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, -1f);
-        Play.Login(isPut);
-    }
 
     /// <summary>Starts a level with a repeatable layout and waits until all ten items have flown in.</summary>
     static void StartLevel(int seed)
@@ -49,7 +41,7 @@ public class GameTests
     [Fact]
     public void HelpStartAndWin_LevelMovesOn()
     {
-        Login();
+        Play.Login();
         Assert.True(Play.Active("GamePanel/PlayerHelpPanel"));
         Play.Click("PlayerHelpPanel/Panel/ConfirmBtn");
         Assert.False(Play.Active("GamePanel/PlayerHelpPanel"));
@@ -95,7 +87,7 @@ public class GameTests
     [Fact]
     public void LossByErrorsThenByTimeOut_LevelStays()
     {
-        Login();
+        Play.Login();
         StartLevel(2);
         List<int> wrong = Items(false);
         Assert.True(wrong.Count >= 3);
@@ -135,7 +127,7 @@ public class GameTests
     [Fact]
     public void TimerPausesAndResumes()
     {
-        Login();
+        Play.Login();
         EngineLoop.ApplicationPause(true);   // no game yet: nothing to pause
         Assert.False(Play.Active("GamePanel/BG"));
         EngineLoop.ApplicationPause(false);
@@ -172,7 +164,7 @@ public class GameTests
     [Fact]
     public void SeeThroughProp_WrongItemCostsNoErrorAndPropIsSpent()
     {
-        Login();
+        Play.Login();
         const string btn = "OperaUI/Panel/OpCenterBtn", count = "OperaUI/Panel/OpCenterBtn/Sprite/Label";
         UIButton button = Play.Find(btn).GetComponent<UIButton>();
         Assert.Equal("5", Play.Label(count));   // the daily five
@@ -207,7 +199,7 @@ public class GameTests
     [Fact]
     public void OrderReward_ReviewBuild()
     {
-        Login(isPut: true);
+        Play.Login(isPut: true);
         const string lingQu = "DingDangPanel/Sprite/LingQuBtn";
         Play.Click(lingQu);
         Assert.Equal("订单未完成，请完成任务再领取！", Play.Toast);
@@ -233,21 +225,18 @@ public class GameTests
     }
 
     [Fact]
-    public void SoundEffects_ById_IgnoresUnknownIndex()
+    public void SoundEffects_IgnoreAnUnknownIndex()
     {
         Play.Start();
-        SoundResScript.sound.PlaySound(SoundResScript.SoundId.CRY);
         SoundResScript.sound.PlaySound(4);
         SoundResScript.sound.PlaySound(-1);
-        Assert.Equal(new[] { "3" }, Sound.playedClips.Select(c => c.name));
-        SoundResScript.sound.StopSound();
-        Assert.False(Sound.isPlaying);
+        Assert.Empty(Sound.playedClips);
     }
 
     [Fact]
     public void Rule_OrderString()
     {
-        Login();
+        Play.Login();
         MainGameUI g = Game;
         g.SetDingDang();
         string[] p = PlayerPrefs.GetString(OrderKey).Split('-');

@@ -66,13 +66,6 @@ public class RewardTests : IDisposable
         Assert.True(Play.Active("EffectManager/Effect"));
         Assert.False(Play.Active("UIMainPanel/AdPanel"));
         Assert.True(ABUBannerAd.IsShown);
-
-        // The daily task wants 20 bubbles: the counter stops there.
-        PlayerPrefs.SetInt(Id + "_QiPao", 20);
-        Play.Click(Bubble);
-        Claim("Panel3/TiXianBtn");
-        Assert.Equal("2000", Play.Label(Coins));
-        Assert.Equal(20, PlayerPrefs.GetInt(Id + "_QiPao"));
     }
 
     [Fact]

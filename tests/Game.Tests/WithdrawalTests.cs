@@ -38,6 +38,7 @@ public class WithdrawalTests
     public void Withdraw_FirstDirectlyThenAfterAVideo()
     {
         Open(5000);
+        int session = TiXianPanel.tiXianCount;
         Assert.Equal("0.30元", Play.Label(Options + "1/Toggle/Label"));
         Assert.Equal("剩余3次", Play.Label(Options + "2/Toggle/Sprite/Label"));
         Assert.True(Play.Toggle(Options + "1/Toggle"));
@@ -46,6 +47,7 @@ public class WithdrawalTests
         Play.Click(Panel + "Panel1/TiXianBtn1");
         Assert.Equal(2000, Play.Player.hongbao);
         Assert.Single(Play.Player.cashLogs);
+        Assert.Equal(session + 1, TiXianPanel.tiXianCount);   // counts for the session
         Assert.Equal(0, Play.Player.videosToday);
         Assert.Equal("恭喜提现成功！", Play.Label(Apply + "Msg1"));
         Assert.Equal("约0.20元", Play.Label(Panel + "Panel1/Money1"));
@@ -76,24 +78,19 @@ public class WithdrawalTests
         Open(100000);
         Play.Server.Settings.excuseVideoTixianNum = 0;
         GlobalOperate.SetUserData("excuse_video_tixian_num", "0");
-        TiXianPanel.tiXianCount = 0;
+        GlobalOperate.SetUserData("cashfirst", "1");   // withdrawn before
         Play.Click(Options + "3/Toggle");
-        // case: first withdrawal (cashfirst 0) -> paid at once; the success counts for the session
-        Play.Click(Panel + "Panel1/TiXianBtn1");
-        Assert.Single(Play.Player.cashLogs);
-        Assert.Equal(1, TiXianPanel.tiXianCount);
-        Assert.Equal("0", GlobalOperate.GetUserData("excuse_video_tixian_num"));
-        Play.Click(Apply + "JiXuBtn");
         // case: cashfirst 1, no video withdrawals from the server, one this session -> a video
-        CoolDownFrom();
+        TiXianPanel.tiXianCount = 1;
         Play.Click(Panel + "Panel1/TiXianBtn1");
         Assert.Equal((int)CallVideoSourceType.TYPE_DOCASH, VideoInfo.GetVideoPoint());
-        Assert.Single(Play.Player.cashLogs);
+        Assert.Empty(Play.Player.cashLogs);
         // case: cashfirst 1, none from the server, none this session -> paid at once
         VideoInfo.SetClear();
         TiXianPanel.tiXianCount = 0;
+        CoolDownFrom();
         Play.Click(Panel + "Panel1/TiXianBtn1");
-        Assert.Equal(2, Play.Player.cashLogs.Count);
+        Assert.Single(Play.Player.cashLogs);
         Assert.Equal(-1, VideoInfo.GetVideoPoint());
     }
 

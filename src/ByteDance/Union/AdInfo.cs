@@ -1,5 +1,7 @@
-// The project's ad settings: the app id and ad unit ids given to the ad mediation SDK, and the
-// per-network keys under which the rewarded video's custom data is sent.
+/*
+ * The project's ad settings: the app id and ad unit ids given to the ad mediation SDK, and the
+ * per-network keys under which the rewarded video's custom data is sent.
+ */
 namespace ByteDance.Union
 {
     public static class AdInfo

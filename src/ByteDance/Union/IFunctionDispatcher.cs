@@ -1,4 +1,6 @@
-// The project's command dispatcher: runs the action a command string names.
+/*
+ * The project's command dispatcher: runs the action a command string names.
+ */
 namespace ByteDance.Union
 {
     public interface IFunctionDispatcher
