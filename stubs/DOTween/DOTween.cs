@@ -28,7 +28,6 @@ namespace DG.Tweening
             if (onComplete != null) onComplete();
             return left;
         }
-
     }
 
     public class Tweener : Tween

@@ -74,7 +74,7 @@ public class GameServer
         public long hongbao;
         public decimal balance;
         public int shandian;
-        public int accountstatus = 1;           // 2 = banned
+        public int accountstatus;               // 2 = banned
         public string key;                      // the last video key given by getValue
         public Dictionary<int, long> redPackets = new Dictionary<int, long>();   // unused: id -> coins
         public bool popWithdrawalShown;
