@@ -428,6 +428,9 @@ public class MainGameUI : MonoBehaviour
             gameIsStart = 1;
             SetGameLevelByUI();
             MainInfoPanel.instance.SetTiLi();
+            // The level is paid for: the round is built as the start button builds it.
+            gameIsStart = 0;
+            StartBtnOnClick(startBtn.gameObject);
         }
         else if (int.Parse(errocode) == 60001)
         {
@@ -598,8 +601,12 @@ public class MainGameUI : MonoBehaviour
         List<int> atlasArray;
         List<int> goDataList;
 
+        // A round started before may still be flying its items in: its tweens are stopped.
+        DOTween.Kill(this);
         for (int i = 0; i < A.Length; i++)
         {
+            A[i].transform.DOKill();
+            anim[i].transform.DOKill();
             A[i].gameObject.SetActive(false);
         }
 
@@ -611,7 +618,7 @@ public class MainGameUI : MonoBehaviour
             Vector3 ov3 = P[gameObjPos[index]].transform.localPosition;
             A[index].transform.localPosition = ov3;
 
-            DOTween.Sequence()
+            DOTween.Sequence().SetId(this)
             .AppendInterval(3f + index * 1f)
                 .AppendCallback(delegate
                 {

@@ -31,7 +31,7 @@ public class ThreeLevelPanel : MonoBehaviour
 
     #region 颜色
     public const string red = "[FF0000]";//红色
-    public const string blue = "[FF0000]";//蓝色
+    public const string blue = "[0000FF]";//蓝色
     public const string white = "[FFFFFF]";//白色
     public const string zongse = "[4A0303]";//棕色
     public const string huise = "[5E5858]";//灰色

@@ -23,6 +23,7 @@ namespace ET
         public GameObject goPanel5;
         public GameObject goPanel6;
         public GameObject AdWaitPanel;
+        private Coroutine adWaitEvent;
         public UIButton tiXianBtn1_1;
         public UIButton tiXianBtn2_1;
         public UIButton tiXianBtn3_1;
@@ -746,8 +747,11 @@ namespace ET
 
         public void SetAdWaitEvent()
         {
-            StopCoroutine(tanCuanScript.AdWaitEvent());
-            StartCoroutine(tanCuanScript.AdWaitEvent());
+            if (adWaitEvent != null)
+            {
+                StopCoroutine(adWaitEvent);
+            }
+            adWaitEvent = StartCoroutine(tanCuanScript.AdWaitEvent());
         }
         /// <summary>
         /// 显示
@@ -772,12 +776,18 @@ namespace ET
                         {
                             Singeton<AdFunctionScript>.Instance.isLoading = 1;
                             AndroidUnity.au.RequestServer("getValue", MessageDefine.GetValue);
-                            StopCoroutine(tanCuanScript.AdWaitEvent());
-                            StartCoroutine(tanCuanScript.AdWaitEvent());
+                            if (adWaitEvent != null)
+                            {
+                                StopCoroutine(adWaitEvent);
+                            }
+                            adWaitEvent = StartCoroutine(tanCuanScript.AdWaitEvent());
                         } else if (Singeton<AdFunctionScript>.Instance.isLoading == 1) {
                             Debug.Log("稍等，广告还没有加载完成");
-                            StopCoroutine(tanCuanScript.AdWaitEvent());
-                            StartCoroutine(tanCuanScript.AdWaitEvent());
+                            if (adWaitEvent != null)
+                            {
+                                StopCoroutine(adWaitEvent);
+                            }
+                            adWaitEvent = StartCoroutine(tanCuanScript.AdWaitEvent());
                         }
                         else
                         {
@@ -963,7 +973,7 @@ namespace ET
                 {
                     EventMsgMgr.SendEvent(MessageDefine.TiXianPrerious);
                 }
-                if (VideoInfo.GetVideoPoint() == 4)
+                else if (VideoInfo.GetVideoPoint() == 4)
                 {
                     string id = JsonOperation.GetJsonData(str, "id");
                     string is_low = JsonOperation.GetJsonData(str, "is_low");
@@ -976,7 +986,7 @@ namespace ET
                     Debug.Log("获取红包已发送！");
                 }
                 //活动
-                if (VideoInfo.GetVideoPoint() == 5)
+                else if (VideoInfo.GetVideoPoint() == 5)
                 {
                     string id = JsonOperation.GetJsonData(str, "id");
                     string is_low = JsonOperation.GetJsonData(str, "is_low");
@@ -989,7 +999,7 @@ namespace ET
                     Debug.Log("获取红包已发送！");
                 }
                 //气泡奖励
-                if (VideoInfo.GetVideoPoint() == 6)
+                else if (VideoInfo.GetVideoPoint() == 6)
                 {
                     string id = JsonOperation.GetJsonData(str, "id");
                     string is_low = JsonOperation.GetJsonData(str, "is_low");
@@ -1002,7 +1012,7 @@ namespace ET
                     Debug.Log("获取红包已发送！");
                 }
                 //通关奖励
-                if (VideoInfo.GetVideoPoint() == 7)
+                else if (VideoInfo.GetVideoPoint() == 7)
                 {
                     string id = JsonOperation.GetJsonData(str, "id");
                     string is_low = JsonOperation.GetJsonData(str, "is_low");
@@ -1014,7 +1024,7 @@ namespace ET
 
                     Debug.Log("获取红包已发送！");
                 }
-                if (VideoInfo.GetVideoPoint() == 8)
+                else if (VideoInfo.GetVideoPoint() == 8)
                 {
                     string id = JsonOperation.GetJsonData(str, "id");
                     string is_low = JsonOperation.GetJsonData(str, "is_low");
@@ -1026,7 +1036,7 @@ namespace ET
 
                     Debug.Log("获取红包已发送！");
                 }
-                if (VideoInfo.GetVideoPoint() == 9)
+                else if (VideoInfo.GetVideoPoint() == 9)
                 {
                     string id = JsonOperation.GetJsonData(str, "id");
                     string is_low = JsonOperation.GetJsonData(str, "is_low");

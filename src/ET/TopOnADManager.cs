@@ -15,8 +15,8 @@ namespace ET
             adManager = this;
         }
 
-        // Start is called before the first frame update
-        void Start()
+        // Registered while enabled; OnDisable removes them again
+        void OnEnable()
         {
             EventMsgMgr.RegisterEvent("ADInitSDK",ADInitSDKCallBack);
             EventMsgMgr.RegisterEvent("ADBanner",ADBannerCallBack);

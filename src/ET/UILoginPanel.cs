@@ -117,6 +117,10 @@ public class UILoginPanel : MonoBehaviour
                     ToastManager.Instance.ShowToast("版本信息获取错误！");
                 }    
             }
+            else
+            {
+                SetReadlyLogin();
+            }
         }
         else
         {

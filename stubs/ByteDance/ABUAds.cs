@@ -100,6 +100,9 @@ namespace ByteDance.Union
         }
 
         public static bool isReady() { return Ad.Ready; }
+        public static string GetPreEcpm() { return Ad.Ecpm; }
+        public static string GetAdNetworkRitId() { return Ad.RitId; }
+        public static string GetAdRitInfoAdnName() { return Ad.AdnName; }
 
         public static void ShowInteractionAd(ABUInterstitialFullAdInteractionCallback callback)
         {

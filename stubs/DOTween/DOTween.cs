@@ -16,6 +16,7 @@ namespace DG.Tweening
         internal Ease ease = Ease.OutQuad;
         internal TweenCallback onComplete;
         internal UnityEngine.Object target;   // a tween whose target was destroyed is killed
+        internal object id;
         internal bool active = true;          // false once completed or killed
 
         // Advances by dt seconds; returns the time left over once the tween has finished,
@@ -123,6 +124,12 @@ namespace DG.Tweening
             return t;
         }
 
+        public static T SetId<T>(this T t, object id) where T : Tween
+        {
+            t.id = id;
+            return t;
+        }
+
         public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween
         {
             t.onComplete = action;
@@ -132,6 +139,11 @@ namespace DG.Tweening
 
     public static class ShortcutExtensions
     {
+        public static void DOKill(this Component target, bool complete = false)
+        {
+            DOTween.Kill(target, complete);
+        }
+
         public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration)
         {
             return Shortcut(target, duration, () =>
@@ -211,6 +223,15 @@ namespace DG.Tweening
         public static Sequence Sequence()
         {
             return Add(new Sequence());
+        }
+
+        // Kills every running tween whose target or id is the given object.
+        public static void Kill(object targetOrId, bool complete = false)
+        {
+            foreach (Tween t in tweens.ToArray())
+            {
+                if (ReferenceEquals(t.target, targetOrId) || Equals(t.id, targetOrId)) t.Kill(complete);
+            }
         }
 
         // Registers a new tween; it starts on the updater's next frame.

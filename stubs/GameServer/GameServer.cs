@@ -37,7 +37,7 @@ public class GameServer
     public class ServerSettings
     {
         public int port;                        // 0 = any free port
-        public string latestVersion = "";
+        public string latestVersion = "";       // "" = no update package for the channel
         public long startCoins;
         public int startStamina;
         public double startBalance;             // trial balance, yuan
@@ -198,7 +198,7 @@ public class GameServer
         if (method == "wxLogin")
             return WxLogin(Arg(args, "code"));
         if (method == "getUpdataBaoDownAddress")
-            return Ok("value", Url + "download/game_" + Settings.latestVersion + ".apk");
+            return Ok("value", Settings.latestVersion == "" ? "" : Url + "download/game_" + Settings.latestVersion + ".apk");
         Player p = FindPlayer(Arg(args, "token"));
         if (p == null)
             return D("errcode", 60001, "errmsg", "登录已失效");

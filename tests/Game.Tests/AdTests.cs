@@ -211,9 +211,12 @@ public class AdTests : IDisposable
         Assert.Equal("广告加载中，等待10秒", Play.Label("TanCuanPanel/AdWaitPanel/Label"));
         Play.Wait(5);
         Assert.Equal("广告加载中，等待5秒", Play.Label("TanCuanPanel/AdWaitPanel/Label"));
+        Play.Click("Panel3/TiXianBtn");                      // asked again: the countdown starts over
+        Play.Wait(5);
+        Assert.Equal("广告加载中，等待5秒", Play.Label("TanCuanPanel/AdWaitPanel/Label"));
         Play.Wait(5);
         Assert.False(Play.Active("TanCuanPanel/AdWaitPanel"));
-        Assert.Contains("十秒倒计时界面视频加载失败关闭", Play.Player.logs);
+        Assert.Single(Play.Player.logs, "十秒倒计时界面视频加载失败关闭");
         Assert.Equal(0, Play.Player.hongbao);
 
         Ad.isLoading = 0;                                     // nothing loading: a new key, a new load

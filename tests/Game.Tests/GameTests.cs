@@ -122,6 +122,16 @@ public class GameTests
         Assert.True(Play.Active("LevelResultPanel/Panel/Sprite2"));
         Assert.Equal("3", LastClip);
         Assert.Equal(1, PlayerPrefs.GetInt("Game_Level"));
+
+        // Lost while the items still fly in, then replayed: the clock waits for the new round's items.
+        Play.Click("LevelResultPanel/Panel/CurrentLevelBtn");
+        Play.Wait(7);
+        int early = Items(false).First(i => i < 5);
+        for (int n = 0; n < 3; n++) ClickItem(early);
+        Play.Wait(0.5f);
+        Play.Click("LevelResultPanel/Panel/CurrentLevelBtn");
+        Play.Wait(12);
+        Assert.Equal(60, Seconds);
     }
 
     [Fact]

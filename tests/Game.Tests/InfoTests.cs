@@ -67,6 +67,11 @@ public class InfoTests
             Assert.False(Play.Active("InfoPanel/Panel/" + v[1]));
         }
 
+        Play.Click("InfoPanel/Panel/CloseBtn");   // closed and opened again: one reply handler still
+        Play.Click("Info/Panel/IconFrame");
+        int replies = 0;
+        Application.LogCallback count = (text, stack, type) => { if (text.StartsWith("ZhuXiaoCallBack:")) replies++; };
+        Application.logMessageReceived += count;
         Play.Click("InfoPanel/Panel/ZhuXiaoBtn");
         Play.Click("ZhuXiaoPanel/Panel/CancelBtn");
         Assert.False(Play.Active("InfoPanel/Panel/ZhuXiaoPanel"));
@@ -76,6 +81,8 @@ public class InfoTests
         Play.Click("ZhuXiaoPanel/Panel/ConfirmBtn");
         Play.Wait(0.5f);
         Assert.Null(Play.Server.FindPlayer(token));
+        Application.logMessageReceived -= count;
+        Assert.Equal(1, replies);
         Assert.False(GlobalOperate.isLogin);
         Assert.Equal("", GlobalOperate.GetUserData("token"));
         Assert.False(Play.Active("UIMainPanel"));

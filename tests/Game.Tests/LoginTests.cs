@@ -134,6 +134,11 @@ public class LoginTests
         Assert.False(Play.Active("UpdateGamePanel"));
 
         Play.Start();
+        Play.Server.Settings.latestVersion = "";   // no update package for the channel
+        Play.SignIn();
+        Assert.True(GlobalOperate.isLogin);
+
+        Play.Start();
         Play.Server.Settings.latestVersion = "1.1.0";
         Play.SignIn();
         Assert.False(GlobalOperate.isLogin);

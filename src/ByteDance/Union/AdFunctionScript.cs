@@ -266,9 +266,8 @@ namespace ByteDance.Union
         {
             Debug.Log("<Unity Log>...Load ExpressReward Horizontal");
             string uuid = "";
-            // Passes this literal string as the code id, while the vertical and normal variants
-            // use AdInfo.JL.
-            uuid = "REWARD_H_CODE_ID";
+            // The same rewarded code id as the vertical and normal variants.
+            uuid = AdInfo.JL;
             LoadRewardAd(uuid, true);
         }
 
@@ -374,7 +373,7 @@ namespace ByteDance.Union
                 // to addPreEcpm.
                 rewardVideoAdLoadSuccess = true;
                 Singeton<AdFunctionScript>.Instance.isLoading = 2;
-                AndroidJavaClass ajc = new AndroidJavaClass("com.bytedance.ad.sdk.mediation.AdManager");
+                using AndroidJavaClass ajc = new AndroidJavaClass("com.bytedance.ad.sdk.mediation.AdManager");
                 VideoInfo.mCpm = ajc.CallStatic<string>("GetEcpmByLoad");
             }
             /// <summary>
@@ -387,7 +386,7 @@ namespace ByteDance.Union
                 // set twice and mCpm is read again with the newer value.
                 rewardVideoAdLoadSuccess = true;
                 Singeton<AdFunctionScript>.Instance.isLoading = 2;
-                AndroidJavaClass ajc = new AndroidJavaClass("com.bytedance.ad.sdk.mediation.AdManager");
+                using AndroidJavaClass ajc = new AndroidJavaClass("com.bytedance.ad.sdk.mediation.AdManager");
                 VideoInfo.mCpm = ajc.CallStatic<string>("GetEcpmByLoad");
             }
         }
@@ -449,7 +448,7 @@ namespace ByteDance.Union
                 // Calls the Java AdManager static ReceiverApk on every rewarded show. OnAdClose
                 // always calls unReceiverApk, so the two calls stay paired for each show that
                 // reaches close.
-                AndroidJavaClass jc = new AndroidJavaClass("com.bytedance.ad.sdk.mediation.AdManager");
+                using AndroidJavaClass jc = new AndroidJavaClass("com.bytedance.ad.sdk.mediation.AdManager");
                 jc.CallStatic("ReceiverApk");
                 #endregion
             }
@@ -532,7 +531,7 @@ namespace ByteDance.Union
                 #endregion
 
                 #region 检验过检版本，恢复（感知失败）
-                AndroidJavaClass jc = new AndroidJavaClass("com.bytedance.ad.sdk.mediation.AdManager");
+                using AndroidJavaClass jc = new AndroidJavaClass("com.bytedance.ad.sdk.mediation.AdManager");
                 jc.CallStatic("unReceiverApk");//还原广告加载正常（未安装包之前）
                 #endregion
             }
@@ -1080,10 +1079,12 @@ namespace ByteDance.Union
             public void OnFullScreenVideoAdLoad(object ad)
             {
                 Debug.Log("<Unity Log>...OnFullScreenVideoAdLoad");
-                // Asks to show immediately after load. This succeeds only if
-                // fullVideoAdLoadSuccess is already true. The flag is set in
-                // OnFullScreenVideoAdCached, which sends the show command again after setting it.
-                Singeton<AdFunctionScript>.Instance.FunctionDispatch("fullscreen_show");
+                // Shows at once only when the video was already cached (fullVideoAdLoadSuccess);
+                // else OnFullScreenVideoAdCached sets the flag and sends the show command.
+                if (fullVideoAdLoadSuccess)
+                {
+                    Singeton<AdFunctionScript>.Instance.FunctionDispatch("fullscreen_show");
+                }
             }
 
             /// <summary>
@@ -1480,9 +1481,9 @@ namespace ByteDance.Union
 
                 #region ECPM验证
 
-                string preEcpm = ABUInterstitialAd.GetPreEcpm();
-                string ritID = ABUInterstitialAd.GetAdNetworkRitId();
-                string adnName = ABUInterstitialAd.GetAdRitInfoAdnName();
+                string preEcpm = ABUInterstitialFullAd.GetPreEcpm();
+                string ritID = ABUInterstitialFullAd.GetAdNetworkRitId();
+                string adnName = ABUInterstitialFullAd.GetAdRitInfoAdnName();
                 Debug.Log("<Unity Log>..., ecpm:" + preEcpm
                     + ",  ritID:" + ritID + ",  adnName:" + adnName);
 
