@@ -776,18 +776,10 @@ namespace ET
                         {
                             Singeton<AdFunctionScript>.Instance.isLoading = 1;
                             AndroidUnity.au.RequestServer("getValue", MessageDefine.GetValue);
-                            if (adWaitEvent != null)
-                            {
-                                StopCoroutine(adWaitEvent);
-                            }
-                            adWaitEvent = StartCoroutine(tanCuanScript.AdWaitEvent());
+                            SetAdWaitEvent();
                         } else if (Singeton<AdFunctionScript>.Instance.isLoading == 1) {
                             Debug.Log("稍等，广告还没有加载完成");
-                            if (adWaitEvent != null)
-                            {
-                                StopCoroutine(adWaitEvent);
-                            }
-                            adWaitEvent = StartCoroutine(tanCuanScript.AdWaitEvent());
+                            SetAdWaitEvent();
                         }
                         else
                         {
