@@ -1,4 +1,4 @@
-// Ads (issue 9): AdFunctionScript's commands and their callbacks, the interstitial by rate, the
+// Ads: AdFunctionScript's commands and their callbacks, the interstitial by rate, the
 // wait for a video still loading, the warnings (skip, ban countdown, warning) that SetMessageError
 // picks, the ad cool-downs and the TopOn manager's events.
 using System;

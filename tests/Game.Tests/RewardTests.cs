@@ -1,4 +1,4 @@
-// Rewards paid through the rewarded video (issue 9): the bubble red packet, the reward popups 1, 2,
+// Rewards paid through the rewarded video: the bubble red packet, the reward popups 1, 2,
 // 4 (stamina) and 5 of TanCuanPanel, the withdrawal popup 6, and the popups a banned account never gets.
 using System;
 using ByteDance.Union;

@@ -1,4 +1,4 @@
-// The small scene scripts (issue 9), each on an object run frame by frame, and JsonOperation's rules.
+// The small scene scripts, each on an object run frame by frame, and JsonOperation's rules.
 using System;
 using System.Collections.Generic;
 using System.IO;

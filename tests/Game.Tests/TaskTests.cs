@@ -1,4 +1,4 @@
-// Time-limited partner tasks (issue 9): the cards from getMissionList, their icons, the go button
+// Time-limited partner tasks: the cards from getMissionList, their icons, the go button
 // (partner app installed or not) and the refresh.
 using ByteDance.Union;
 using ET;

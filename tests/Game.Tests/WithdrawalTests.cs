@@ -1,4 +1,4 @@
-// Withdrawal (issue 9): the options from cashlist, direct and after-video withdrawals, the result
+// Withdrawal: the options from cashlist, direct and after-video withdrawals, the result
 // panel, refusals, the trial withdrawal, the cash log, the QQ-group popup and the cool-down.
 using System;
 using System.Collections.Generic;
