@@ -432,7 +432,7 @@ public class MainGameUI : MonoBehaviour
             gameIsStart = 0;
             StartBtnOnClick(startBtn.gameObject);
         }
-        else if (int.Parse(errocode) == 60001)
+        else if (int.Parse(errocode) == (int)AndroidUnity.RequestPageStatus.REQUEST_ENTER_ERROR_CODE)
         {
             ET.AndroidUnity.au.MonitorRequest(s, GlobalOperate.serverName);
 

@@ -287,7 +287,7 @@ public class MeiRiPanel : MonoBehaviour
 		}
 		else
 		{
-			if (int.Parse(re) == 60001)
+			if (int.Parse(re) == (int)AndroidUnity.RequestPageStatus.REQUEST_ENTER_ERROR_CODE)
 			{
 				AndroidUnity.au.MonitorRequest(js, GlobalOperate.serverName);
 				return;
@@ -349,7 +349,7 @@ public class MeiRiPanel : MonoBehaviour
 		}
 		else
 		{
-			if (int.Parse(re) == 60001)
+			if (int.Parse(re) == (int)AndroidUnity.RequestPageStatus.REQUEST_ENTER_ERROR_CODE)
 			{
 				AndroidUnity.au.MonitorRequest(js, GlobalOperate.serverName);
 				return;
@@ -446,7 +446,7 @@ public class MeiRiPanel : MonoBehaviour
 		}
 		else
 		{
-			if (int.Parse(re) == 60001)
+			if (int.Parse(re) == (int)AndroidUnity.RequestPageStatus.REQUEST_ENTER_ERROR_CODE)
 			{
 				AndroidUnity.au.MonitorRequest(js, GlobalOperate.serverName);
 				return;

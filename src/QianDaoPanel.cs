@@ -389,7 +389,7 @@ public class QianDaoPanel : MonoBehaviour
             }
             AndroidUnity.au.RequestServer("uploadLog", "", "log=签到界面领取奖励"+hongbao, true);
         }
-        else    if (int.Parse(errcode) == 60001)
+        else    if (int.Parse(errcode) == (int)AndroidUnity.RequestPageStatus.REQUEST_ENTER_ERROR_CODE)
         {
             AndroidUnity.au.MonitorRequest(js, GlobalOperate.serverName);
         }

@@ -289,7 +289,7 @@ public class XingYunPanel : MonoBehaviour
                 GlobalOperate.SetMainUIRefresh();
             }
         }
-        else if (int.Parse(code) == 60001)
+        else if (int.Parse(code) == (int)AndroidUnity.RequestPageStatus.REQUEST_ENTER_ERROR_CODE)
         {
             ET.AndroidUnity.au.MonitorRequest(msg, GlobalOperate.serverName);
             return;
@@ -493,7 +493,7 @@ public class XingYunPanel : MonoBehaviour
             //更新UI
             XingYunCountToDay();
         }
-        else if (int.Parse(chouNum) == 60001)
+        else if (int.Parse(chouNum) == (int)AndroidUnity.RequestPageStatus.REQUEST_ENTER_ERROR_CODE)
         {
             ET.AndroidUnity.au.MonitorRequest(message, GlobalOperate.serverName);
             return;

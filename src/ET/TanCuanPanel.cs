@@ -843,7 +843,7 @@ namespace ET
                 AndroidUnity.au.RequestServer("giveWeathRedPacket", MessageDefine.GiveWeathRedPacket, "id=" + VideoInfo.hongBaoId + "&aid=" + VideoInfo.aid + "&qid=" + VideoInfo.qid, true);
                 return;
             }
-            else if (int.Parse(errcode) == 60001)
+            else if (int.Parse(errcode) == (int)AndroidUnity.RequestPageStatus.REQUEST_ENTER_ERROR_CODE)
             {
                 AndroidUnity.au.MonitorRequest(str, GlobalOperate.serverName);
             }
@@ -872,7 +872,7 @@ namespace ET
                     GlobalOperate.SetUserInfo(d);
                 }
             }
-            else if (int.Parse(errcode) == 60001)
+            else if (int.Parse(errcode) == (int)AndroidUnity.RequestPageStatus.REQUEST_ENTER_ERROR_CODE)
             {
                 AndroidUnity.au.MonitorRequest(str, GlobalOperate.serverName);
             }
@@ -961,7 +961,7 @@ namespace ET
                     GlobalOperate.SetTiLiByPoint();
                     AndroidUnity.au.RequestServer("giveWeathRedPacket", MessageDefine.GiveWeathRedPacket, "id=" + VideoInfo.hongBaoId + "&aid=" + VideoInfo.aid + "&qid=" + VideoInfo.qid, true);
                 }
-                else if (VideoInfo.GetVideoPoint() == 3)
+                else if (VideoInfo.GetVideoPoint() == (int)CallVideoSourceType.TYPE_DOCASH)
                 {
                     EventMsgMgr.SendEvent(MessageDefine.TiXianPrerious);
                 }
@@ -1047,7 +1047,7 @@ namespace ET
                 SetMessageError(str);
                 return;
             }
-            else if (int.Parse(errcode) == 60001)
+            else if (int.Parse(errcode) == (int)AndroidUnity.RequestPageStatus.REQUEST_ENTER_ERROR_CODE)
             {
                 AndroidUnity.au.MonitorRequest(str, GlobalOperate.serverName);
             }
@@ -1090,7 +1090,7 @@ namespace ET
                 AndroidUnity.au.RequestServer("insertGuangGaoEcpm", MessageDefine.InsertGuangGaoEcpm, s.ToString(), true);
                 return;
             }
-            else if (int.Parse(errcode) == 60001)
+            else if (int.Parse(errcode) == (int)AndroidUnity.RequestPageStatus.REQUEST_ENTER_ERROR_CODE)
             {
                 AndroidUnity.au.MonitorRequest(str, GlobalOperate.serverName);
             }
@@ -1116,7 +1116,7 @@ namespace ET
                 AndroidUnity.au.RequestServer("sendTime", MessageDefine.SendTime, "id=" + VideoInfo.id + "&show_stime=" + VideoInfo.show_stime, true);
                 return;
             }
-            else if (int.Parse(errcode) == 60001)
+            else if (int.Parse(errcode) == (int)AndroidUnity.RequestPageStatus.REQUEST_ENTER_ERROR_CODE)
             {
                 AndroidUnity.au.MonitorRequest(str, GlobalOperate.serverName);
             }
@@ -1202,7 +1202,7 @@ namespace ET
                 }
                 return;
             }
-            else if (int.Parse(errcode) == 60001)
+            else if (int.Parse(errcode) == (int)AndroidUnity.RequestPageStatus.REQUEST_ENTER_ERROR_CODE)
             {
                 AndroidUnity.au.MonitorRequest(str, GlobalOperate.serverName);
             }
@@ -1296,7 +1296,7 @@ namespace ET
                 ShowRewardNormalV();
                 return;
             }
-            else if (int.Parse(errcode) == 60001)
+            else if (int.Parse(errcode) == (int)AndroidUnity.RequestPageStatus.REQUEST_ENTER_ERROR_CODE)
             {
                 AndroidUnity.au.MonitorRequest(str, GlobalOperate.serverName);
             }

@@ -185,7 +185,7 @@ namespace ET
                 grid.GetComponent<UIGrid>().Reposition();
                 grid.GetComponent<UIGrid>().repositionNow = true;
             }
-            else if (int.Parse(errorcode) == 60001)
+            else if (int.Parse(errorcode) == (int)AndroidUnity.RequestPageStatus.REQUEST_ENTER_ERROR_CODE)
             {
                 au.MonitorRequest(data, GlobalOperate.serverName);
             }
