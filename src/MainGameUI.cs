@@ -114,20 +114,20 @@ public class MainGameUI : MonoBehaviour
         }
 
 
-        List<int> srcAra = new List<int>();
+        List<int> candidates = new List<int>();
         for (int i = x; i < y; i++)
         {
-            srcAra.Add(i);
+            candidates.Add(i);
         }
 
-        List<int> ta = new List<int>(array);
+        List<int> excluded = new List<int>(array);
 
-        srcAra.RemoveAll(m => ta.Contains(m));
+        candidates.RemoveAll(m => excluded.Contains(m));
 
-        int v = UnityEngine.Random.Range(0, srcAra.Count);
+        int v = UnityEngine.Random.Range(0, candidates.Count);
 
 
-        return srcAra[v];
+        return candidates[v];
     }
 
 
@@ -186,10 +186,9 @@ public class MainGameUI : MonoBehaviour
         return list;
     }
 
-    public int GetGameSpriteIndex(int max, int[] lsit)
+    public int GetGameSpriteIndex(int max, int[] excluded)
     {
-        int m = GetRandomRangeNoRe2(0, max, lsit);
-        return m;
+        return GetRandomRangeNoRe2(0, max, excluded);
     }
 
     public List<int> SetGameObjectPos()
@@ -403,11 +402,11 @@ public class MainGameUI : MonoBehaviour
 
         Debug.Log("ClearanceCallBack:" + s);
 
-        string errocode = JsonOperation.GetJsonData(s, "errcode");
+        string errcode = JsonOperation.GetJsonData(s, "errcode");
 
-        Debug.Log(errocode);
+        Debug.Log(errcode);
 
-        if (int.Parse(errocode) == 0)
+        if (int.Parse(errcode) == 0)
         {
             JsonData json = JsonOperation.GetJsonDataByKey(s, "user");
             if (json != null)
@@ -432,15 +431,15 @@ public class MainGameUI : MonoBehaviour
             gameIsStart = 0;
             StartBtnOnClick(startBtn.gameObject);
         }
-        else if (int.Parse(errocode) == (int)AndroidUnity.RequestPageStatus.REQUEST_ENTER_ERROR_CODE)
+        else if (int.Parse(errcode) == (int)AndroidUnity.RequestPageStatus.REQUEST_ENTER_ERROR_CODE)
         {
             ET.AndroidUnity.au.MonitorRequest(s, GlobalOperate.serverName);
 
         }
         else
         {
-            string ErroMSG = ET.JsonOperation.GetJsonData(s, "errmsg");
-            ToastManager.Instance.ShowToast(ErroMSG);
+            string errmsg = ET.JsonOperation.GetJsonData(s, "errmsg");
+            ToastManager.Instance.ShowToast(errmsg);
 
         }
 
@@ -519,18 +518,18 @@ public class MainGameUI : MonoBehaviour
         return level;
     }
 
-    public void SetFenShu(int x = 0)
+    public void SetFenShu(int amount = 0)
     {
-        string g = PlayerPrefs.GetString("Game_hongbao");
-        if (string.IsNullOrEmpty(g))
+        string hongBao = PlayerPrefs.GetString("Game_hongbao");
+        if (string.IsNullOrEmpty(hongBao))
         {
-            g = "0";
-            PlayerPrefs.SetString("Game_hongbao", g);
+            hongBao = "0";
+            PlayerPrefs.SetString("Game_hongbao", hongBao);
         }
 
-        int h = int.Parse(g) + x;
+        int total = int.Parse(hongBao) + amount;
 
-        PlayerPrefs.SetString("Game_hongbao", h.ToString());
+        PlayerPrefs.SetString("Game_hongbao", total.ToString());
 
         MainInfoPanel.instance.SetHongBao();
     }
@@ -599,7 +598,7 @@ public class MainGameUI : MonoBehaviour
 
         List<int> gameObjPos;
         List<int> atlasArray;
-        List<int> goDataList;
+        List<int> targetIndexes;
 
         // A round started before may still be flying its items in: its tweens are stopped.
         DOTween.Kill(this);
@@ -615,8 +614,8 @@ public class MainGameUI : MonoBehaviour
         for (int i = 0; i < A.Length; i++)
         {
             int index = i;
-            Vector3 ov3 = P[gameObjPos[index]].transform.localPosition;
-            A[index].transform.localPosition = ov3;
+            Vector3 slotPos = P[gameObjPos[index]].transform.localPosition;
+            A[index].transform.localPosition = slotPos;
 
             DOTween.Sequence().SetId(this)
             .AppendInterval(3f + index * 1f)
@@ -629,7 +628,7 @@ public class MainGameUI : MonoBehaviour
                 })
                 .AppendCallback(() =>
                 {
-                    anim[index].transform.DOLocalMove(ov3, 2).SetEase(Ease.Linear).OnComplete(() =>
+                    anim[index].transform.DOLocalMove(slotPos, 2).SetEase(Ease.Linear).OnComplete(() =>
                     {
                         anim[index].transform.DOLocalMove(endV3[index], 2).SetEase(Ease.Linear).OnComplete(() =>
                         {
@@ -642,7 +641,7 @@ public class MainGameUI : MonoBehaviour
                         });
                     });
 
-                    A[index].transform.DOLocalMove(ov3, 2).SetEase(Ease.Linear);
+                    A[index].transform.DOLocalMove(slotPos, 2).SetEase(Ease.Linear);
                 });
 
         }
@@ -654,16 +653,16 @@ public class MainGameUI : MonoBehaviour
         {
             A[i].transform.Find("Sprite").GetComponent<UISprite>().atlas = atlases[atlasArray[i]];
 
-            List<int> temp = new List<int>();
+            List<int> usedSpriteIndexes = new List<int>();
             for (int j = 0; j < goDataArray.Count; j++)
             {
                 if (goDataArray[j].atlasIndex == atlasArray[i])
                 {
-                    temp.Add(goDataArray[j].spriteIndex);
+                    usedSpriteIndexes.Add(goDataArray[j].spriteIndex);
                 }
             }
 
-            int spriteIndex = GetGameSpriteIndex(atlases[atlasArray[i]].spriteList.Count, temp.ToArray());
+            int spriteIndex = GetGameSpriteIndex(atlases[atlasArray[i]].spriteList.Count, usedSpriteIndexes.ToArray());
             A[i].transform.Find("Sprite").GetComponent<UIButton>().normalSprite = atlases[atlasArray[i]].spriteList[spriteIndex].name;
 
 
@@ -679,17 +678,17 @@ public class MainGameUI : MonoBehaviour
 
         }
 
-        goDataList = GetGameList();
+        targetIndexes = GetGameList();
 
 
 
         findList = new List<GoodsData>();
 
-        for (int i = 0; i < goDataList.Count; i++)
+        for (int i = 0; i < targetIndexes.Count; i++)
         {
             GoodsData data = new GoodsData();
-            data.atlasIndex = goDataArray[goDataList[i]].atlasIndex;
-            data.spriteIndex = goDataArray[goDataList[i]].spriteIndex;
+            data.atlasIndex = goDataArray[targetIndexes[i]].atlasIndex;
+            data.spriteIndex = goDataArray[targetIndexes[i]].spriteIndex;
             data.isFind = false;
             findList.Add(data);
         }
