@@ -272,10 +272,10 @@ public class InfoPanelScript : MonoBehaviour
             rate = "0";
         }
         int adRate = int.Parse(rate);
-        int dRate = UnityEngine.Random.Range(1, 100);
-        Debug.Log("SetShowAdByRate：设定概率为" + rate + "实际获取的概率为：" + dRate);
+        int randomNum = UnityEngine.Random.Range(1, 100);
+        Debug.Log("SetShowAdByRate：设定概率为" + rate + "实际获取的概率为：" + randomNum);
         //如果在 0至100，概率范围的随机数里，想90以上展示的话
-        if (dRate > adRate)
+        if (randomNum > adRate)
         {
             StartCoroutine(ShowAd());
         }
@@ -289,8 +289,8 @@ public class InfoPanelScript : MonoBehaviour
             time = "1";
         }
         Debug.Log("SetShowAdByRate：rate" + time);
-        float sTime = float.Parse(time);
-        yield return new WaitForSeconds(sTime);
+        float delay = float.Parse(time);
+        yield return new WaitForSeconds(delay);
         Debug.Log("SetShowAdByRate：rate--->" + time);
         GlobalOperate.ShowChaQuanPing(0);
         Debug.Log("SetShowAdByRate：rate--->" + time);

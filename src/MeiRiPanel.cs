@@ -215,9 +215,9 @@ public class MeiRiPanel : MonoBehaviour
 			videoInsertRate = "0";
 		}
 		int rateTmp = int.Parse(videoInsertRate);
-		int random = UnityEngine.Random.Range(1, 100);
-		Debug.Log("SetShowAdByRate：设定概率为" + videoInsertRate + "实际获取的概率为：" + random);
-		if (random > rateTmp)
+		int randomNum = UnityEngine.Random.Range(1, 100);
+		Debug.Log("SetShowAdByRate：设定概率为" + videoInsertRate + "实际获取的概率为：" + randomNum);
+		if (randomNum > rateTmp)
 		{
 			StartCoroutine(ShowAd());
 		}
@@ -225,17 +225,17 @@ public class MeiRiPanel : MonoBehaviour
 
 	IEnumerator ShowAd()
 	{
-		string rate = GlobalOperate.GetUserData("videoInsertTime");
-		if (string.IsNullOrEmpty(rate))
+		string time = GlobalOperate.GetUserData("videoInsertTime");
+		if (string.IsNullOrEmpty(time))
 		{
-			rate = "1";
+			time = "1";
 		}
-		Debug.Log("SetShowAdByRate：rate" + rate);
-		float time = float.Parse(rate);
-		yield return new WaitForSeconds(time);
-		Debug.Log("SetShowAdByRate：rate--->" + rate);
+		Debug.Log("SetShowAdByRate：rate" + time);
+		float delay = float.Parse(time);
+		yield return new WaitForSeconds(delay);
+		Debug.Log("SetShowAdByRate：rate--->" + time);
 		GlobalOperate.ShowChaQuanPing(0);
-		Debug.Log("SetShowAdByRate：rate--->" + rate);
+		Debug.Log("SetShowAdByRate：rate--->" + time);
 	}
 
 	private void QiPaoCallBack(object[] objs)

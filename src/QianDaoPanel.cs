@@ -535,8 +535,8 @@ public class QianDaoPanel : MonoBehaviour
         return System.DateTime.Now;
     }
     /// <summary>
-    /// Starts the delayed interstitial when a draw k from 1 to 99 exceeds videoInsertRate, where an
-    /// empty rate counts as 0. Example: a rate of 30 shows it for k from 31 to 99, 69 of 99 draws.
+    /// Starts the delayed interstitial when a draw from 1 to 99 exceeds videoInsertRate, where an
+    /// empty rate counts as 0. Example: a rate of 30 shows it for draws from 31 to 99, 69 of 99 draws.
     /// A rate of 0 always shows it, and 99 or more never does.
     /// </summary>
     public void SetShowAdByRate()
@@ -547,9 +547,9 @@ public class QianDaoPanel : MonoBehaviour
             rate = "0";
         }
         int r = int.Parse(rate);
-        int k = UnityEngine.Random.Range(1, 100);
-        Debug.Log("SetShowAdByRate：设定概率为" + rate + "实际获取的概率为：" + k.ToString());
-        if (k > r)
+        int randomNum = UnityEngine.Random.Range(1, 100);
+        Debug.Log("SetShowAdByRate：设定概率为" + rate + "实际获取的概率为：" + randomNum.ToString());
+        if (randomNum > r)
         {
             StartCoroutine(ShowAd());
         }
@@ -567,8 +567,8 @@ public class QianDaoPanel : MonoBehaviour
             time = "1";
         }
         Debug.Log("SetShowAdByRate：rate" + time);
-        float f = float.Parse(time);
-        yield return new WaitForSeconds(f);
+        float delay = float.Parse(time);
+        yield return new WaitForSeconds(delay);
         Debug.Log("SetShowAdByRate：rate--->" + time);
         GlobalOperate.ShowChaQuanPing((int)CHAQUANPINGAD.QIANDAO);
         Debug.Log("SetShowAdByRate：rate--->" + time);

@@ -131,19 +131,19 @@ public class ThreeLevelPanel : MonoBehaviour
 
     IEnumerator ShowAd()
     {
-        string rate = ET.GlobalOperate.GetUserData("videoInsertTime");
-        if (string.IsNullOrEmpty(rate))
+        string time = ET.GlobalOperate.GetUserData("videoInsertTime");
+        if (string.IsNullOrEmpty(time))
         {
-            rate = "1";
+            time = "1";
         }
 
-        Debug.Log("SetShowAdByRate：rate" + rate);
+        Debug.Log("SetShowAdByRate：rate" + time);
         // Seconds to wait before the ad call, 1 when nothing is stored.
-        float a = float.Parse(rate);
-        yield return new WaitForSeconds(a);
-        Debug.Log("SetShowAdByRate：rate--->" + rate);
+        float delay = float.Parse(time);
+        yield return new WaitForSeconds(delay);
+        Debug.Log("SetShowAdByRate：rate--->" + time);
         ET.GlobalOperate.ShowChaQuanPing(0);
-        Debug.Log("SetShowAdByRate：rate--->" + rate);
+        Debug.Log("SetShowAdByRate：rate--->" + time);
     }
 
     public void ShowPanel1(int t = 0)

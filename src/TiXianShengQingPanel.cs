@@ -42,18 +42,18 @@ public class TiXianShengQingPanel : MonoBehaviour
 
     IEnumerator ShowAd()
     {
-        string rate = ET.GlobalOperate.GetUserData("videoInsertTime");
-        if (string.IsNullOrEmpty(rate))
+        string time = ET.GlobalOperate.GetUserData("videoInsertTime");
+        if (string.IsNullOrEmpty(time))
         {
-            rate = "1";
+            time = "1";
         }
-        Debug.Log("SetShowAdByRate：rate" + rate);
-        float a = float.Parse(rate);
+        Debug.Log("SetShowAdByRate：rate" + time);
+        float delay = float.Parse(time);
         // A stored value of "2" waits two seconds before the ad call.
-        yield return new WaitForSeconds(a);
-        Debug.Log("SetShowAdByRate：rate--->" + rate);
+        yield return new WaitForSeconds(delay);
+        Debug.Log("SetShowAdByRate：rate--->" + time);
         ET.GlobalOperate.ShowChaQuanPing(0);
-        Debug.Log("SetShowAdByRate：rate--->" + rate);
+        Debug.Log("SetShowAdByRate：rate--->" + time);
     }
 
     private void OnEnable()

@@ -199,9 +199,9 @@ public class XingYunPanel : MonoBehaviour
         // The integer overload of Random.Range excludes the upper bound, so rolls run from 1 to
         // 99. With rate 30, rolls of 31 to 99 show the ad, which is 69 of 99 cases; a rate of 0
         // always shows it and 99 or more never does.
-        int rate2 = UnityEngine.Random.Range(1, 100);
-        Debug.Log("SetShowAdByRate：设定概率为" + rate+"实际获取的概率为："+ rate2);
-        if (rate2>r)
+        int randomNum = UnityEngine.Random.Range(1, 100);
+        Debug.Log("SetShowAdByRate：设定概率为" + rate+"实际获取的概率为："+ randomNum);
+        if (randomNum>r)
         {
             StartCoroutine(ShowAd());
         }
@@ -214,17 +214,17 @@ public class XingYunPanel : MonoBehaviour
     IEnumerator ShowAd()
     {
 
-        string rate = GlobalOperate.GetUserData("videoInsertTime");
-        if (string.IsNullOrEmpty(rate))
+        string time = GlobalOperate.GetUserData("videoInsertTime");
+        if (string.IsNullOrEmpty(time))
         {
-            rate = "1";
+            time = "1";
         }
-        Debug.Log("SetShowAdByRate：rate" + rate);
-        float rate2 = float.Parse(rate);
-        yield return new WaitForSeconds(rate2);
-        Debug.Log("SetShowAdByRate：rate--->" + rate);
+        Debug.Log("SetShowAdByRate：rate" + time);
+        float delay = float.Parse(time);
+        yield return new WaitForSeconds(delay);
+        Debug.Log("SetShowAdByRate：rate--->" + time);
         GlobalOperate.ShowChaQuanPing(0);
-        Debug.Log("SetShowAdByRate：rate--->" + rate);
+        Debug.Log("SetShowAdByRate：rate--->" + time);
 
     }
 

@@ -159,17 +159,17 @@ namespace ET
         {
             AndroidUnity.au.RequestServer("uploadLog", "", "log=开启十秒倒计时加载激励视频界面", true);
             float time = 10;
-            float a = 10;
+            float secondsLeft = 10;
             var label = AdWaitPanel.transform.Find("Label").gameObject.GetComponent<UILabel>();
             label.text = "广告加载中，等待10秒";
             AdWaitPanel.gameObject.SetActive(true);
             for (int i = 1; i <= 10; i++)
             {
                 yield return new WaitForSeconds(1);
-                a = time - (i * 1);
-                if (a > 0)
+                secondsLeft = time - i;
+                if (secondsLeft > 0)
                 {
-                    label.text = "广告加载中，等待" + ((int)a).ToString() + "秒";
+                    label.text = "广告加载中，等待" + ((int)secondsLeft).ToString() + "秒";
                     Debug.Log("AdWaitEvent:" + ABURewardVideoAd.isReady().ToString() 
                         + "__" + AdFunctionScript.rewardVideoAdLoadSuccess.ToString()
                         + "__" + Singeton<AdFunctionScript>.Instance.isLoading.ToString());
@@ -331,26 +331,26 @@ namespace ET
                 userRate = "0";
             }
             int rate = int.Parse(userRate);
-            int a = UnityEngine.Random.Range(1, 100);
-            Debug.Log("SetShowAdByRate：设定概率为" + userRate + "实际获取的概率为：" + a);
-            if (a > rate)
+            int randomNum = UnityEngine.Random.Range(1, 100);
+            Debug.Log("SetShowAdByRate：设定概率为" + userRate + "实际获取的概率为：" + randomNum);
+            if (randomNum > rate)
             {
                 StartCoroutine(ShowAd());
             }
         }
         IEnumerator ShowAd()
         {
-            var userRate = GlobalOperate.GetUserData("videoInsertTime");
-            if (string.IsNullOrEmpty(userRate))
+            var time = GlobalOperate.GetUserData("videoInsertTime");
+            if (string.IsNullOrEmpty(time))
             {
-                userRate = "1";
+                time = "1";
             }
-            Debug.Log("SetShowAdByRate：rate" + userRate);
-            float a = float.Parse(userRate);
-            yield return new WaitForSeconds(a);
-            Debug.Log("SetShowAdByRate：rate--->" + userRate);
+            Debug.Log("SetShowAdByRate：rate" + time);
+            float delay = float.Parse(time);
+            yield return new WaitForSeconds(delay);
+            Debug.Log("SetShowAdByRate：rate--->" + time);
             GlobalOperate.ShowChaQuanPing(0);
-            Debug.Log("SetShowAdByRate：rate--->" + userRate);
+            Debug.Log("SetShowAdByRate：rate--->" + time);
         }
 
         /// <summary>
@@ -717,14 +717,14 @@ namespace ET
             if (AndroidUnity.au.GetIsPut())
             {
                 goPanel4.gameObject.SetActive(false);
-                var odl = PlayerPrefs.GetString("Game_TiLi");
-                if (string.IsNullOrEmpty(odl))
+                var oldTiLi = PlayerPrefs.GetString("Game_TiLi");
+                if (string.IsNullOrEmpty(oldTiLi))
                 {
-                    odl = "0";
+                    oldTiLi = "0";
                 }
-                int a = int.Parse(odl);
-                a = a + 5;
-                PlayerPrefs.SetString("Game_TiLi", a.ToString());
+                int tiLi = int.Parse(oldTiLi);
+                tiLi = tiLi + 5;
+                PlayerPrefs.SetString("Game_TiLi", tiLi.ToString());
                 MainInfoPanel.instance.SetTiLi();
                 return;
             }
@@ -1281,12 +1281,11 @@ namespace ET
                 GlobalOperate.SetUserData("guanggao_jiange_cd_t", "0");
                 GlobalOperate.SetUserData("show_qq", JsonOperation.GetJsonData(str, GlobalValue.s_Msg_show_qq));
                 GlobalOperate.SetUserData("qq_group", JsonOperation.GetJsonData(str, GlobalValue.s_Msg_qq_group));
-                var qq_qw = GlobalOperate.GetUserData("show_qq");
-                var qq_qunhao = GlobalOperate.GetUserData("qq_group");
-                int a = int.Parse(qq_qw);
-                if (a != 0)
+                var showQQ = GlobalOperate.GetUserData("show_qq");
+                int showQQType = int.Parse(showQQ);
+                if (showQQType != 0)
                 {
-                    switch (a)
+                    switch (showQQType)
                     {
                         case 1:
                             GlobalOperate.UIMainPanel.GetComponent<UIMainPanel>().ShowQQEnter();

@@ -83,10 +83,10 @@ namespace ET
             {
                 rate = "0";
             }
-            int yahtzee = int.Parse(rate);
-            int realJill = Random.Range(1, 100);
-            Debug.Log("SetShowAdByRate：设定概率为" + rate + "实际获取的概率为：" + realJill);
-            if (realJill > yahtzee)
+            int rateNum = int.Parse(rate);
+            int randomNum = Random.Range(1, 100);
+            Debug.Log("SetShowAdByRate：设定概率为" + rate + "实际获取的概率为：" + randomNum);
+            if (randomNum > rateNum)
             {
                 StartCoroutine(ShowAd());
             }
@@ -98,17 +98,17 @@ namespace ET
         /// </summary>
         private System.Collections.IEnumerator ShowAd()
         {
-            string rate = GlobalOperate.GetUserData("videoInsertTime");
-            if (string.IsNullOrEmpty(rate))
+            string time = GlobalOperate.GetUserData("videoInsertTime");
+            if (string.IsNullOrEmpty(time))
             {
-                rate = "1";
+                time = "1";
             }
-            Debug.Log("SetShowAdByRate：rate" + rate);
-            float time = float.Parse(rate);
-            yield return new WaitForSeconds(time);
-            Debug.Log("SetShowAdByRate：rate--->" + rate);
+            Debug.Log("SetShowAdByRate：rate" + time);
+            float delay = float.Parse(time);
+            yield return new WaitForSeconds(delay);
+            Debug.Log("SetShowAdByRate：rate--->" + time);
             GlobalOperate.ShowChaQuanPing(0);
-            Debug.Log("SetShowAdByRate：rate--->" + rate);
+            Debug.Log("SetShowAdByRate：rate--->" + time);
         }
         /// <summary>
         /// objs[0] is the raw JSON reply. errcode 0 fills the list, 60001 hands the reply to

@@ -84,9 +84,9 @@ namespace ET
                 rate = "0";
             }
             int ratenum = int.Parse(rate);
-            int num = UnityEngine.Random.Range(1, 100);
-            Debug.Log("SetShowAdByRate：设定概率为" + rate + "实际获取的概率为：" + num.ToString());
-            if(num>ratenum)
+            int randomNum = UnityEngine.Random.Range(1, 100);
+            Debug.Log("SetShowAdByRate：设定概率为" + rate + "实际获取的概率为：" + randomNum.ToString());
+            if(randomNum>ratenum)
             {
                 StartCoroutine(ShowAd());
             }
@@ -101,8 +101,8 @@ namespace ET
                 time = "1";
             }
             Debug.Log("SetShowAdByRate：rate" + time);
-            float rate = float.Parse(time);
-            yield return new WaitForSeconds(rate);
+            float delay = float.Parse(time);
+            yield return new WaitForSeconds(delay);
             Debug.Log("SetShowAdByRate：rate--->" + time);
             GlobalOperate.ShowChaQuanPing(0);
             Debug.Log("SetShowAdByRate：rate--->" + time);
