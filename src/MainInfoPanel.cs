@@ -250,16 +250,16 @@ public class MainInfoPanel : MonoBehaviour
     {
         if (AndroidUnity.au.GetIsPut())
         {
-            string str1 = PlayerPrefs.GetString("Game_hongbao");;
-            if (System.String.IsNullOrEmpty(str1))
+            string stored = PlayerPrefs.GetString("Game_hongbao");
+            if (System.String.IsNullOrEmpty(stored))
             {
-                str1 = "0";
+                stored = "0";
             }
-            int hongbao = int.Parse(str1);
-            int str = Random.Range(30, 101);
-            hongbao += str;
+            int hongbao = int.Parse(stored);
+            int added = Random.Range(30, 101);
+            hongbao += added;
             PlayerPrefs.SetString("Game_hongbao", hongbao + "");
-            return str+"";
+            return added+"";
         }
         return "";
     }

@@ -106,12 +106,10 @@ public class MeiRiPanel : MonoBehaviour
 	public bool CheckCD()
 	{
 		long guangGaoCD = GlobalOperate.instance.SetGuangGaoCD();
-		long t2 = 0;
 		if (true)
 		{
 			long time_s = long.Parse(GlobalOperate.GetTimeStampLong());
-			t2 = guangGaoCD;
-			long cd = (time_s) - (VideoInfo.show_etime_point + (t2) * 1000);
+			long cd = (time_s) - (VideoInfo.show_etime_point + guangGaoCD * 1000);
 			if (cd > 0)
 			{
 				return true;
@@ -243,9 +241,9 @@ public class MeiRiPanel : MonoBehaviour
 		String js = objs[0] as string;
 		Debug.Log(js);
 		Debug.Log("GiveWeathRedPacketCallBack:" + js);
-		string re = JsonOperation.GetJsonData(js, "errcode");
-		Debug.Log(re);
-		if (int.Parse(re) == 0)
+		string errcode = JsonOperation.GetJsonData(js, "errcode");
+		Debug.Log(errcode);
+		if (int.Parse(errcode) == 0)
 		{
 			VideoInfo.SetClear();
 			Debug.Log("20汽泡签到获取视频红包成功!");
@@ -287,7 +285,7 @@ public class MeiRiPanel : MonoBehaviour
 		}
 		else
 		{
-			if (int.Parse(re) == (int)AndroidUnity.RequestPageStatus.REQUEST_ENTER_ERROR_CODE)
+			if (int.Parse(errcode) == (int)AndroidUnity.RequestPageStatus.REQUEST_ENTER_ERROR_CODE)
 			{
 				AndroidUnity.au.MonitorRequest(js, GlobalOperate.serverName);
 				return;
@@ -305,9 +303,9 @@ public class MeiRiPanel : MonoBehaviour
 		String js = objs[0] as string;
 		Debug.Log(js);
 		Debug.Log("GiveWeathRedPacketCallBack:" + js);
-		string re = JsonOperation.GetJsonData(js, "errcode");
-		Debug.Log(re);
-		if (int.Parse(re) == 0)
+		string errcode = JsonOperation.GetJsonData(js, "errcode");
+		Debug.Log(errcode);
+		if (int.Parse(errcode) == 0)
 		{
 			VideoInfo.SetClear();
 			Debug.Log("3天幸运转盘获取视频红包成功!");
@@ -349,7 +347,7 @@ public class MeiRiPanel : MonoBehaviour
 		}
 		else
 		{
-			if (int.Parse(re) == (int)AndroidUnity.RequestPageStatus.REQUEST_ENTER_ERROR_CODE)
+			if (int.Parse(errcode) == (int)AndroidUnity.RequestPageStatus.REQUEST_ENTER_ERROR_CODE)
 			{
 				AndroidUnity.au.MonitorRequest(js, GlobalOperate.serverName);
 				return;
@@ -362,9 +360,9 @@ public class MeiRiPanel : MonoBehaviour
 		}
 	}
 
-	public void SetRefreshOnCallBack(string js, string haoBao, int index)
+	public void SetRefreshOnCallBack(string js, string hongBao, int index)
 	{
-		panel3.transform.Find("Label").GetComponent<UILabel>().text = "+" + haoBao;
+		panel3.transform.Find("Label").GetComponent<UILabel>().text = "+" + hongBao;
 		GlobalOperate.SetUIID(panel3.transform.Find("PlayerID").GetComponent<UILabel>());
 		panel3.gameObject.SetActive(true);
 		JsonData data = JsonOperation.GetJsonDataByKey(js, "user");
@@ -402,9 +400,9 @@ public class MeiRiPanel : MonoBehaviour
 		String js = objs[0] as string;
 		Debug.Log(js);
 		Debug.Log("GiveWeathRedPacketCallBack:" + js);
-		string re = JsonOperation.GetJsonData(js, "errcode");
-		Debug.Log(re);
-		if (int.Parse(re) == 0)
+		string errcode = JsonOperation.GetJsonData(js, "errcode");
+		Debug.Log(errcode);
+		if (int.Parse(errcode) == 0)
 		{
 			VideoInfo.SetClear();
 			Debug.Log("7天签到获取视频红包成功!");
@@ -446,7 +444,7 @@ public class MeiRiPanel : MonoBehaviour
 		}
 		else
 		{
-			if (int.Parse(re) == (int)AndroidUnity.RequestPageStatus.REQUEST_ENTER_ERROR_CODE)
+			if (int.Parse(errcode) == (int)AndroidUnity.RequestPageStatus.REQUEST_ENTER_ERROR_CODE)
 			{
 				AndroidUnity.au.MonitorRequest(js, GlobalOperate.serverName);
 				return;
@@ -527,8 +525,8 @@ public class MeiRiPanel : MonoBehaviour
 		var date = dt.Year.ToString() + dt.Month.ToString().PadLeft(2, '0') + dt.Day.ToString().PadLeft(2, '0');
 		Debug.Log(date);
 		var today = DateTime.ParseExact(date, "yyyyMMdd", CultureInfo.CurrentCulture);
-		int jl1 = PlayerPrefs.GetInt(GlobalOperate.GetUserData("id") + "_QiPao_" + today.ToString("yyyyMMdd") + "_QiPaoLingJiang");
-		if (jl1 > 0)
+		int lingJiang = PlayerPrefs.GetInt(GlobalOperate.GetUserData("id") + "_QiPao_" + today.ToString("yyyyMMdd") + "_QiPaoLingJiang");
+		if (lingJiang > 0)
 		{
 			PlayerPrefs.DeleteKey(GlobalOperate.GetUserData("id") + "_QiPao");
 		}
@@ -539,9 +537,9 @@ public class MeiRiPanel : MonoBehaviour
 		var date = dt.Year.ToString() + dt.Month.ToString().PadLeft(2, '0') + dt.Day.ToString().PadLeft(2, '0');
 		Debug.Log(date);
 		var today = DateTime.ParseExact(date, "yyyyMMdd", CultureInfo.CurrentCulture);
-		int jl1 = PlayerPrefs.GetInt(GlobalOperate.GetUserData("id") + "_QiPao_" + today.ToString("yyyyMMdd") + "_QiPaoLingJiang");
+		int lingJiang = PlayerPrefs.GetInt(GlobalOperate.GetUserData("id") + "_QiPao_" + today.ToString("yyyyMMdd") + "_QiPaoLingJiang");
 		int index = 0;
-		if (jl1 == 0)
+		if (lingJiang == 0)
 		{
 			int count = PlayerPrefs.GetInt(GlobalOperate.GetUserData("id") + "_QiPao");
 			index = count;
@@ -554,7 +552,7 @@ public class MeiRiPanel : MonoBehaviour
 			slider1.value = 1;
 			item1.transform.Find("Label3").GetComponent<UILabel>().text = "已完成";
 		}
-		if (jl1 == 1)
+		if (lingJiang == 1)
 		{
 			lingQuBtn1.gameObject.SetActive(false);
 			qiWangBtn1.gameObject.SetActive(false);
@@ -583,10 +581,10 @@ public class MeiRiPanel : MonoBehaviour
 		var date = dt.Year.ToString() + dt.Month.ToString().PadLeft(2, '0') + dt.Day.ToString().PadLeft(2, '0');
 		Debug.Log(date);
 		var today = DateTime.ParseExact(date, "yyyyMMdd", CultureInfo.CurrentCulture);
-		int jl1 = PlayerPrefs.GetInt(GlobalOperate.GetUserData("id") + "_XingYun_" + today.ToString("yyyyMMdd") + "_XingYunLingJiang");
+		int lingJiang = PlayerPrefs.GetInt(GlobalOperate.GetUserData("id") + "_XingYun_" + today.ToString("yyyyMMdd") + "_XingYunLingJiang");
 
 		int index = 0;
-		if (jl1 == 0)
+		if (lingJiang == 0)
 		{
 
 			for (int i = 0; i >= -2; i--)
@@ -608,7 +606,7 @@ public class MeiRiPanel : MonoBehaviour
 			slider2.value = 1;
 			item2.transform.Find("Label3").GetComponent<UILabel>().text = "已完成";
 		}
-		if (jl1 == 1)
+		if (lingJiang == 1)
 		{
 			lingQuBtn2.gameObject.SetActive(false);
 			qiWangBtn2.gameObject.SetActive(false);
@@ -637,10 +635,10 @@ public class MeiRiPanel : MonoBehaviour
         var date = dt.Year.ToString() + dt.Month.ToString().PadLeft(2, '0') + dt.Day.ToString().PadLeft(2, '0');
         Debug.Log(date);
         var today = DateTime.ParseExact(date, "yyyyMMdd", CultureInfo.CurrentCulture);
-        int jl1 = PlayerPrefs.GetInt(GlobalOperate.GetUserData("id") + "_QianDao_" + today.ToString("yyyyMMdd") + "_QianDaoLingJiang");
+        int lingJiang = PlayerPrefs.GetInt(GlobalOperate.GetUserData("id") + "_QianDao_" + today.ToString("yyyyMMdd") + "_QianDaoLingJiang");
 
         int index = 0;
-        if (jl1 == 0)
+        if (lingJiang == 0)
         {
 
             for (int i = 0; i >= -6; i--)
@@ -662,7 +660,7 @@ public class MeiRiPanel : MonoBehaviour
             slider3.value = 1;
             item3.transform.Find("Label3").GetComponent<UILabel>().text = "已完成";
         }
-        if (jl1 == 1)
+        if (lingJiang == 1)
         {
             lingQuBtn3.gameObject.SetActive(false);
             qiWangBtn3.gameObject.SetActive(false);

@@ -83,13 +83,11 @@ public class QianDaoPanel : MonoBehaviour
     public bool CheckCD()
     {
         long guanggao_jiange_cd = GlobalOperate.instance.SetGuangGaoCD();
-        long show_etime_point_t1 = 0;
         // GetTimeStampLong returns a string that must parse as a long, or this throws.
         long timeStampLongT1 = long.Parse(GlobalOperate.GetTimeStampLong());
-        show_etime_point_t1 = guanggao_jiange_cd;
 
 
-        long t = timeStampLongT1 - (VideoInfo.show_etime_point + show_etime_point_t1 * 1000);
+        long t = timeStampLongT1 - (VideoInfo.show_etime_point + guanggao_jiange_cd * 1000);
 
         // A t of exactly zero still counts as cooling down.
         if (t > 0)
@@ -148,10 +146,10 @@ public class QianDaoPanel : MonoBehaviour
     /// under the refresh message, which comes back through GetSignListRefreshCallBack and redraws
     /// the streak.
     /// </summary>
-    public  void SetQianDaoHongBaoOnCallBack(string js,string haoBao)
+    public  void SetQianDaoHongBaoOnCallBack(string js,string hongBao)
     {
-        ((UILabel)panel3.transform.Find("Label").GetComponent<UILabel>()).text = "+"+ haoBao;
-        GlobalOperate.SetUIID( ((UILabel)panel3.transform.Find("PlayerID").GetComponent<UILabel>()));
+        panel3.transform.Find("Label").GetComponent<UILabel>().text = "+"+ hongBao;
+        GlobalOperate.SetUIID( panel3.transform.Find("PlayerID").GetComponent<UILabel>());
         panel3.gameObject.SetActive(true);
         // Only a reply that carries a user object updates the stored profile and the main UI.
         JsonData user = JsonOperation.GetJsonDataByKey(js, "user");
@@ -181,7 +179,7 @@ public class QianDaoPanel : MonoBehaviour
         EventMsgMgr.RegisterEvent(MessageDefine.PostSign, GetPostSignCallBack);
         EventMsgMgr.RegisterEvent(MessageDefine.GetSignListRefresh, GetSignListRefreshCallBack);
         panel3.gameObject.SetActive(false);
-        GlobalOperate.SetUIID(((UILabel)transform.Find("Panel/PlayerID").GetComponent<UILabel>()));
+        GlobalOperate.SetUIID(transform.Find("Panel/PlayerID").GetComponent<UILabel>());
         BannerAdMng.CloseBanner();
         GlobalOperate.ShowHideADView(true);
         Debug.Log(" BannerAdMng.CloseBanner()   011");
@@ -280,17 +278,17 @@ public class QianDaoPanel : MonoBehaviour
 
         // Builds today as year, zero-padded month and day, the same form as ToString("yyyyMMdd")
         // used in the PlayerPrefs keys.
-        string stodaty = dt.Year.ToString() + dt.Month.ToString().PadLeft(2, '0') + dt.Day.ToString().PadLeft(2, '0');
+        string todayText = dt.Year.ToString() + dt.Month.ToString().PadLeft(2, '0') + dt.Day.ToString().PadLeft(2, '0');
         this.sign_status = sign_status1int;
-        today = stodaty;
+        today = todayText;
         this.sign_id = sign_id;
-        Debug.Log(stodaty);
+        Debug.Log(todayText);
         CultureInfo provider = new CultureInfo("zh-CN", true);
-        Debug.Log(stodaty);
+        Debug.Log(todayText);
 
         // Round-tripping through ParseExact gives today at midnight, the date that GetQianDaoList
         // steps back from.
-        DateTime time = DateTime.ParseExact(stodaty, "yyyyMMdd", CultureInfo.CurrentCulture);
+        DateTime time = DateTime.ParseExact(todayText, "yyyyMMdd", CultureInfo.CurrentCulture);
         Debug.Log(time.ToString());
 
         // Status 0 hides the sign button, and the local flag for today then decides between the
@@ -300,20 +298,20 @@ public class QianDaoPanel : MonoBehaviour
             qianDaoBtn.gameObject.SetActive(false);
             if (PlayerPrefs.GetInt(GlobalOperate.GetUserData("id") + "_QianDao_" + dt.Year.ToString() + dt.Month.ToString().PadLeft(2, '0') + dt.Day.ToString().PadLeft(2, '0')) > 0)
             {
-                ((UIButton)transform.Find("Panel/YiQianDaoBtn").GetComponent<UIButton>()).gameObject.SetActive(true);
-                ((UIButton)transform.Find("Panel/BuKeQianDaoBtn").GetComponent<UIButton>()).gameObject.SetActive(false);
+                transform.Find("Panel/YiQianDaoBtn").GetComponent<UIButton>().gameObject.SetActive(true);
+                transform.Find("Panel/BuKeQianDaoBtn").GetComponent<UIButton>().gameObject.SetActive(false);
             }
             else
             {
-                ((UIButton)transform.Find("Panel/YiQianDaoBtn").GetComponent<UIButton>()).gameObject.SetActive(false);
-                ((UIButton)transform.Find("Panel/BuKeQianDaoBtn").GetComponent<UIButton>()).gameObject.SetActive(true);
+                transform.Find("Panel/YiQianDaoBtn").GetComponent<UIButton>().gameObject.SetActive(false);
+                transform.Find("Panel/BuKeQianDaoBtn").GetComponent<UIButton>().gameObject.SetActive(true);
             }
         }
         else
         {
             qianDaoBtn.gameObject.SetActive(true);
-            ((UIButton)transform.Find("Panel/YiQianDaoBtn").GetComponent<UIButton>()).gameObject.SetActive(false);
-            ((UIButton)transform.Find("Panel/BuKeQianDaoBtn").GetComponent<UIButton>()).gameObject.SetActive(false);
+            transform.Find("Panel/YiQianDaoBtn").GetComponent<UIButton>().gameObject.SetActive(false);
+            transform.Find("Panel/BuKeQianDaoBtn").GetComponent<UIButton>().gameObject.SetActive(false);
         }
         GetQianDaoList(time, int.Parse(sign_status), isRefresh);
     }
@@ -349,17 +347,17 @@ public class QianDaoPanel : MonoBehaviour
             {
                 hongbao = "0";
             }
-            string isadd = JsonOperation.GetJsonData(js, "pop_withdrawal");
+            string popWithdrawal = JsonOperation.GetJsonData(js, "pop_withdrawal");
 
-            Debug.Log("获取视频红包成功!" + isadd);
+            Debug.Log("获取视频红包成功!" + popWithdrawal);
             // When pop_withdrawal parses as true, the withdrawal popup appears only while the
             // stored key is empty, and that key is then set to "1". A value that bool.Parse
             // rejects is logged and skipped.
-            if (isadd != "-1")
+            if (popWithdrawal != "-1")
             {
                 try
                 {
-                    if (bool.Parse(isadd))
+                    if (bool.Parse(popWithdrawal))
                     {
                         if (string.IsNullOrEmpty(PlayerPrefs.GetString(GlobalOperate.GetUserData("id_" + AndroidUnity.au.GetChanl()))))
                         {
@@ -371,7 +369,7 @@ public class QianDaoPanel : MonoBehaviour
                 }
                 catch (Exception)
                 {
-                    Debug.Log("转换出错!" + isadd);
+                    Debug.Log("转换出错!" + popWithdrawal);
                 }
             }
             // Today's flag is already saved here, so the list refresh requested by the reward
@@ -460,9 +458,9 @@ public class QianDaoPanel : MonoBehaviour
     public void GetQianDaoList(DateTime today, int sign_status, bool isRefresh)
     {
 
-        int iki = PlayerPrefs.GetInt(GlobalOperate.GetUserData("id") + "_QianDao_" + today.ToString("yyyyMMdd") + "_QianDaoLingJiang");
+        int lingJiangCount = PlayerPrefs.GetInt(GlobalOperate.GetUserData("id") + "_QianDao_" + today.ToString("yyyyMMdd") + "_QianDaoLingJiang");
         int count = 0;
-        if (iki == 0)
+        if (lingJiangCount == 0)
         {
             int i = PlayerPrefs.GetInt(GlobalOperate.GetUserData("id") + "_QianDao_" + today.ToString("yyyyMMdd"));
             if (sign_status == 0 && i > 0)
@@ -524,8 +522,7 @@ public class QianDaoPanel : MonoBehaviour
     public static string GetQianDaoTime()
     {
         DateTime dt = GetNetDateTime();
-        string t = dt.ToString("yyyyMMdd");
-        return t;
+        return dt.ToString("yyyyMMdd");
     }
     /// <summary>
     /// Uses the device's local clock, so all day keys follow the phone's date and time zone.

@@ -15,8 +15,8 @@ public class SetHongBaoMoney : MonoBehaviour
         
         // The index is the name with "Panel" removed, so "Panel3" gives 3. A name whose remainder
         // isn't an integer makes int.Parse throw in Awake.
-        string nasdme= gameObject.name.Replace("Panel", "");
-        index = int.Parse(nasdme);
+        string indexText= gameObject.name.Replace("Panel", "");
+        index = int.Parse(indexText);
         switch (index)
         {
             case 1:

@@ -66,31 +66,31 @@ public class XingYunPanel : MonoBehaviour
     public static void LingQuDeleteXingYun()
     {
         DateTime netDate = QianDaoPanel.GetNetDateTime();
-        int y = netDate.Year;
-        string c = y.ToString();
-        int m = netDate.Month;
-        string c1 = m.ToString().PadLeft(2, '0');
-        int d = netDate.Day;
-        string c2 = d.ToString().PadLeft(2, '0');
+        int year = netDate.Year;
+        string yearText = year.ToString();
+        int month = netDate.Month;
+        string monthText = month.ToString().PadLeft(2, '0');
+        int day = netDate.Day;
+        string dayText = day.ToString().PadLeft(2, '0');
 
-        string cc3 = c + c1 + c2;
-        Debug.Log(cc3);
+        string todayText = yearText + monthText + dayText;
+        Debug.Log(todayText);
         // Rebuilding the date from zero-padded parts and parsing it back drops the time of day, so
         // month 3, day 5 pads to "03" and "05" and the key always uses midnight of the network
         // date.
-        DateTime cc4 = System.DateTime.ParseExact(cc3, "yyyyMMdd", CultureInfo.CurrentCulture);
+        DateTime today = System.DateTime.ParseExact(todayText, "yyyyMMdd", CultureInfo.CurrentCulture);
         
         //获取领奖更新
-        int qianDaoCount = PlayerPrefs.GetInt(GlobalOperate.GetUserData("id") + "_" + "XingYun" + "_" + cc4.ToString("yyyyMMdd") + "_XingYunLingJiang");
+        int lingJiangCount = PlayerPrefs.GetInt(GlobalOperate.GetUserData("id") + "_" + "XingYun" + "_" + today.ToString("yyyyMMdd") + "_XingYunLingJiang");
 
-        if (qianDaoCount>0)
+        if (lingJiangCount>0)
         {
             //删除的数据
-            PlayerPrefs.DeleteKey(GlobalOperate.GetUserData("id") + "_" + "XingYun" + "_" + cc4.AddDays(0).ToString("yyyyMMdd"));
+            PlayerPrefs.DeleteKey(GlobalOperate.GetUserData("id") + "_" + "XingYun" + "_" + today.AddDays(0).ToString("yyyyMMdd"));
             // AddDays crosses month and year boundaries, so the day before the 1st resolves to the
             // previous month's last day in the key.
-            PlayerPrefs.DeleteKey(GlobalOperate.GetUserData("id") + "_" + "XingYun" + "_" + cc4.AddDays(-1).ToString("yyyyMMdd"));
-            PlayerPrefs.DeleteKey(GlobalOperate.GetUserData("id") + "_" + "XingYun" + "_" + cc4.AddDays(-2).ToString("yyyyMMdd"));
+            PlayerPrefs.DeleteKey(GlobalOperate.GetUserData("id") + "_" + "XingYun" + "_" + today.AddDays(-1).ToString("yyyyMMdd"));
+            PlayerPrefs.DeleteKey(GlobalOperate.GetUserData("id") + "_" + "XingYun" + "_" + today.AddDays(-2).ToString("yyyyMMdd"));
         }
         
     }
@@ -104,27 +104,27 @@ public class XingYunPanel : MonoBehaviour
         // the spin count says.
         panel3.gameObject.SetActive(false);
         DateTime netDate = QianDaoPanel.GetNetDateTime();
-        int y = netDate.Year;
-        string c = y.ToString();
-        int m = netDate.Month;
-        string c1 = m.ToString().PadLeft(2, '0');
-        int d = netDate.Day;
-        string c2 = d.ToString().PadLeft(2, '0');
+        int year = netDate.Year;
+        string yearText = year.ToString();
+        int month = netDate.Month;
+        string monthText = month.ToString().PadLeft(2, '0');
+        int day = netDate.Day;
+        string dayText = day.ToString().PadLeft(2, '0');
 
-        string cc3 = c + c1 + c2;
-        Debug.Log(cc3);
-        DateTime cc4 = System.DateTime.ParseExact(cc3, "yyyyMMdd", CultureInfo.CurrentCulture);
+        string todayText = yearText + monthText + dayText;
+        Debug.Log(todayText);
+        DateTime today = System.DateTime.ParseExact(todayText, "yyyyMMdd", CultureInfo.CurrentCulture);
         //获取抽奖次数
-        int qianDaoCount = PlayerPrefs.GetInt(GlobalOperate.GetUserData("id") + "_" + "XingYun" + "_" + cc4.ToString("yyyyMMdd") + "_XingYunCiShu");
+        int ciShuCount = PlayerPrefs.GetInt(GlobalOperate.GetUserData("id") + "_" + "XingYun" + "_" + today.ToString("yyyyMMdd") + "_XingYunCiShu");
         //获取兑换次数
-        int qianDaoDuiHuanCount = PlayerPrefs.GetInt(GlobalOperate.GetUserData("id") + "_" + "XingYun" + "_" + cc4.ToString("yyyyMMdd") + "_XingYunDuiHuan");
+        int duiHuanCount = PlayerPrefs.GetInt(GlobalOperate.GetUserData("id") + "_" + "XingYun" + "_" + today.ToString("yyyyMMdd") + "_XingYunDuiHuan");
         //获取领奖更新
 
-        int qianDaoLingQuCount = PlayerPrefs.GetInt(GlobalOperate.GetUserData("id") + "_" + "XingYun" + "_" + cc4.ToString("yyyyMMdd") + "_XingYunLingJiang");
+        int lingJiangCount = PlayerPrefs.GetInt(GlobalOperate.GetUserData("id") + "_" + "XingYun" + "_" + today.ToString("yyyyMMdd") + "_XingYunLingJiang");
 
 
         
-        if (qianDaoDuiHuanCount<=0)
+        if (duiHuanCount<=0)
         {
             startBtn.gameObject.SetActive(false);
             duiHuanBtn.gameObject.SetActive(true);
@@ -135,7 +135,7 @@ public class XingYunPanel : MonoBehaviour
         
         // A count of 10 or more shows zero remaining but leaves the start button visible, because
         // StartBtnOnClick is what refuses the spin; e.g. a count of 3 shows 7 remaining.
-        if (qianDaoCount >= 10)
+        if (ciShuCount >= 10)
         {
             startBtn.gameObject.SetActive(true);
             duiHuanBtn.gameObject.SetActive(false);
@@ -148,7 +148,7 @@ public class XingYunPanel : MonoBehaviour
         {
             startBtn.gameObject.SetActive(true);
             duiHuanBtn.gameObject.SetActive(false);
-            cishuLabel.text = "剩余抽奖次数：" + (10 - qianDaoCount).ToString();
+            cishuLabel.text = "剩余抽奖次数：" + (10 - ciShuCount).ToString();
             cishuLabel.gameObject.SetActive(true);
             return;
         }
@@ -249,10 +249,10 @@ public class XingYunPanel : MonoBehaviour
             PlayerPrefs.SetInt(GlobalOperate.GetUserData("id") + "_XingYun_" + QianDaoPanel.GetNetDateTime().ToString("yyyyMMdd"), 1);
             AdFunctionScript.Instance.isLoading = 1;
             ET.AndroidUnity.au.RequestServer("getValue", ET.MessageDefine.GetValue);
-            string haoBao = JsonOperation.GetJsonData(msg, "hongbao");
-            if (string.IsNullOrEmpty(haoBao))
+            string hongBao = JsonOperation.GetJsonData(msg, "hongbao");
+            if (string.IsNullOrEmpty(hongBao))
             {
-                haoBao = "0";
+                hongBao = "0";
             }
             string popup = JsonOperation.GetJsonData(msg, "pop_withdrawal");
             Debug.Log("获取视频红包成功!"+ popup);
@@ -279,10 +279,10 @@ public class XingYunPanel : MonoBehaviour
 
             // The popup is switched into its received state before SetHongBao is broadcast; an
             // empty hongbao is shown as +0.
-            this.SetHongBaoOnCallBack(msg, haoBao);
-            Debug.Log("获取视频红包成功!" + haoBao);
+            this.SetHongBaoOnCallBack(msg, hongBao);
+            Debug.Log("获取视频红包成功!" + hongBao);
             JsonData user = JsonOperation.GetJsonDataByKey(msg, "user");
-            EventMsgMgr.SendEvent(MessageDefine.SetHongBao, haoBao);
+            EventMsgMgr.SendEvent(MessageDefine.SetHongBao, hongBao);
             if (user != null)
             {
                 GlobalOperate.SetUserInfo(user);
@@ -308,9 +308,9 @@ public class XingYunPanel : MonoBehaviour
     /// Shows the +amount label, hides the claim panel and shows the accept panel before
     /// activating the popup, then applies the reply's user object when one is present.
     /// </summary>
-    public void SetHongBaoOnCallBack(string js,string haoBao)
+    public void SetHongBaoOnCallBack(string js,string hongBao)
     {
-        panel3.transform.Find("Label").GetComponent<UILabel>().text = "+" + haoBao;
+        panel3.transform.Find("Label").GetComponent<UILabel>().text = "+" + hongBao;
         panel3.transform.Find("Label").gameObject.SetActive(true);
         lingQuPanel.gameObject.SetActive(false);
         shouXiaPanel.gameObject.SetActive(true);
@@ -402,13 +402,11 @@ public class XingYunPanel : MonoBehaviour
     {
          
         long cdTime = GlobalOperate.instance.SetGuangGaoCD();
-        long cdLongTime = 0;
         long dqLongTime = long.Parse(GlobalOperate.GetTimeStampLong());
-        cdLongTime = cdTime;
         // e.g. end point 1,000,000, cooldown 30 and now 1,020,000 give -10,000, so the toast says
         // 10 seconds and the method returns false. A gap under a second truncates to 0 and is
         // shown as 1; a difference of exactly zero still counts as cooling down.
-        long cdCha = dqLongTime - (VideoInfo.show_etime_point + cdLongTime * 1000);
+        long cdCha = dqLongTime - (VideoInfo.show_etime_point + cdTime * 1000);
         if (cdCha > 0)
         {
             return true;
@@ -467,9 +465,9 @@ public class XingYunPanel : MonoBehaviour
         string message = (objs[0]) as string;
         Debug.Log(message);
         Debug.Log("ClearanceCallBack:" + message);
-        string chouNum = JsonOperation.GetJsonData(message, "errcode");
-        Debug.Log(chouNum);
-        if (int.Parse(chouNum) == 0)
+        string errcode = JsonOperation.GetJsonData(message, "errcode");
+        Debug.Log(errcode);
+        if (int.Parse(errcode) == 0)
         {
             JsonData user = JsonOperation.GetJsonDataByKey(message, "user");
             if (user != null)
@@ -479,21 +477,21 @@ public class XingYunPanel : MonoBehaviour
 
             ByteDance.Union.ToastManager.Instance.ShowToast("兑换成功，获得10次抽奖次数");
             DateTime netDate = QianDaoPanel.GetNetDateTime();
-            int y = netDate.Year;
-            string c = y.ToString();
-            int m = netDate.Month;
-            string c1 = m.ToString().PadLeft(2, '0');
-            int d = netDate.Day;
-            string c2 = d.ToString().PadLeft(2, '0');
+            int year = netDate.Year;
+            string yearText = year.ToString();
+            int month = netDate.Month;
+            string monthText = month.ToString().PadLeft(2, '0');
+            int day = netDate.Day;
+            string dayText = day.ToString().PadLeft(2, '0');
 
-            string cc3 = c + c1 + c2;
-            Debug.Log(cc3);
-            DateTime cc4 = System.DateTime.ParseExact(cc3, "yyyyMMdd", CultureInfo.CurrentCulture);
-            PlayerPrefs.SetInt(GlobalOperate.GetUserData("id") + "_" + "XingYun" + "_" + cc4.ToString("yyyyMMdd") + "_XingYunDuiHuan", 1);
+            string todayText = yearText + monthText + dayText;
+            Debug.Log(todayText);
+            DateTime today = System.DateTime.ParseExact(todayText, "yyyyMMdd", CultureInfo.CurrentCulture);
+            PlayerPrefs.SetInt(GlobalOperate.GetUserData("id") + "_" + "XingYun" + "_" + today.ToString("yyyyMMdd") + "_XingYunDuiHuan", 1);
             //更新UI
             XingYunCountToDay();
         }
-        else if (int.Parse(chouNum) == (int)AndroidUnity.RequestPageStatus.REQUEST_ENTER_ERROR_CODE)
+        else if (int.Parse(errcode) == (int)AndroidUnity.RequestPageStatus.REQUEST_ENTER_ERROR_CODE)
         {
             ET.AndroidUnity.au.MonitorRequest(message, GlobalOperate.serverName);
             return;
@@ -528,32 +526,32 @@ public class XingYunPanel : MonoBehaviour
     void StartBtnOnClick(GameObject go)
     {
         DateTime netDate = QianDaoPanel.GetNetDateTime();
-        int y = netDate.Year;
-        string c = y.ToString();
-        int m = netDate.Month;
-        string c1 = m.ToString().PadLeft(2, '0');
-        int d = netDate.Day;
-        string c2 = d.ToString().PadLeft(2, '0');
+        int year = netDate.Year;
+        string yearText = year.ToString();
+        int month = netDate.Month;
+        string monthText = month.ToString().PadLeft(2, '0');
+        int day = netDate.Day;
+        string dayText = day.ToString().PadLeft(2, '0');
 
-        string cc3 = c + c1 + c2;
-        Debug.Log(cc3);
-        DateTime cc4 = System.DateTime.ParseExact(cc3, "yyyyMMdd", CultureInfo.CurrentCulture);
+        string todayText = yearText + monthText + dayText;
+        Debug.Log(todayText);
+        DateTime today = System.DateTime.ParseExact(todayText, "yyyyMMdd", CultureInfo.CurrentCulture);
         //获取抽奖次数
-        int qianDaoCount = PlayerPrefs.GetInt(GlobalOperate.GetUserData("id") + "_" + "XingYun" + "_" + cc4.ToString("yyyyMMdd") + "_XingYunCiShu");
+        int ciShuCount = PlayerPrefs.GetInt(GlobalOperate.GetUserData("id") + "_" + "XingYun" + "_" + today.ToString("yyyyMMdd") + "_XingYunCiShu");
         //获取兑换次数
-        int qianDaoDuiHuanCount = PlayerPrefs.GetInt(GlobalOperate.GetUserData("id") + "_" + "XingYun" + "_" + cc4.ToString("yyyyMMdd") + "_XingYunDuiHuan");
+        int duiHuanCount = PlayerPrefs.GetInt(GlobalOperate.GetUserData("id") + "_" + "XingYun" + "_" + today.ToString("yyyyMMdd") + "_XingYunDuiHuan");
         //获取领奖更新
 
-        int qianDaoLingQuCount = PlayerPrefs.GetInt(GlobalOperate.GetUserData("id") + "_" + "XingYun" + "_" + cc4.ToString("yyyyMMdd") + "_XingYunLingJiang");
+        int lingJiangCount = PlayerPrefs.GetInt(GlobalOperate.GetUserData("id") + "_" + "XingYun" + "_" + today.ToString("yyyyMMdd") + "_XingYunLingJiang");
 
         //兑换次数
-        if (qianDaoDuiHuanCount <= 0)
+        if (duiHuanCount <= 0)
         {
             ByteDance.Union.ToastManager.Instance.ShowToast( "请兑换抽奖次数！");
             return;
         }
 
-        if (qianDaoCount >= 10)
+        if (ciShuCount >= 10)
         {
             ByteDance.Union.ToastManager.Instance.ShowToast("今天抽奖次数已达上限，请明天再试！");
             return;
@@ -562,19 +560,19 @@ public class XingYunPanel : MonoBehaviour
         {
             // Re-reads the count and stores it plus one; e.g. a stored 3 becomes 4 and the label
             // shows 6 remaining.
-            int quDao = PlayerPrefs.GetInt(GlobalOperate.GetUserData("id") + "_" + "XingYun" + "_" + cc4.ToString("yyyyMMdd") + "_XingYunCiShu");
-            quDao = quDao + 1;
-            PlayerPrefs.SetInt(GlobalOperate.GetUserData("id") + "_" + "XingYun" + "_" + cc4.ToString("yyyyMMdd") + "_XingYunCiShu", quDao);
-            cishuLabel.text = "剩余抽奖次数："+(10-quDao);
+            int spinCount = PlayerPrefs.GetInt(GlobalOperate.GetUserData("id") + "_" + "XingYun" + "_" + today.ToString("yyyyMMdd") + "_XingYunCiShu");
+            spinCount = spinCount + 1;
+            PlayerPrefs.SetInt(GlobalOperate.GetUserData("id") + "_" + "XingYun" + "_" + today.ToString("yyyyMMdd") + "_XingYunCiShu", spinCount);
+            cishuLabel.text = "剩余抽奖次数："+(10-spinCount);
         }
 
         // Starts the wheel at speed 1 and tweens it linearly to 0 over a random 3 to 5 seconds;
         // the reward popup opens only when the tween completes.
         spriteCenter.speed = 1f;
-        float speedd = UnityEngine.Random.Range(3f, 5f);
+        float duration = UnityEngine.Random.Range(3f, 5f);
         var sequence = DOTween.Sequence();
 
-        DOTween.To(() => { return spriteCenter.speed; }, value => { spriteCenter.speed = value; }, 0, speedd).SetEase(Ease.Linear).OnComplete(() =>
+        DOTween.To(() => { return spriteCenter.speed; }, value => { spriteCenter.speed = value; }, 0, duration).SetEase(Ease.Linear).OnComplete(() =>
         {
             Debug.Log("转盘完成");
             SetLingQuPanel3();

@@ -792,11 +792,9 @@ namespace ET
     /// <returns></returns>
     public bool CheckCD()
     {
-        long distance = GlobalOperate.instance.SetGuangGaoCD();
-        long guangGaoCDTime = 0;
+        long guangGaoCDTime = GlobalOperate.instance.SetGuangGaoCD();
         //时间戳秒为单位
         long time2 = long.Parse(GlobalOperate.GetTimeStampLong());
-        guangGaoCDTime = distance;
         //判定方式，当前时间 - 最后一次播放时间 - 等待时间
         long value = time2 - (VideoInfo.show_etime_point + guangGaoCDTime * 1000);
         if(value > 0)
