@@ -69,41 +69,41 @@ public class ThreeLevelPanel : MonoBehaviour
         threeLevelPanel.gameObject.SetActive(false);
         // Killing the tween stops a countdown that is still running from reaching zero and rolling
         // for an ad after the popup has closed.
-        d.Kill();
+        countdown.Kill();
     }
     private void closeBtnCallBack(GameObject go)
     {
         threeLevelPanel.gameObject.SetActive(false);
-        d.Kill();
+        countdown.Kill();
     }
 
-    DG.Tweening.Tweener d;
-    public void SetTime(int i, float t)
+    DG.Tweening.Tweener countdown;
+    public void SetTime(int seconds, float duration)
     {
         // Kill any running countdown so that two tweens never write the same label.
-        if (d != null)
+        if (countdown != null)
         {
-            d.Kill();
+            countdown.Kill();
         }
-        int a = i;
+        int secondsLeft = seconds;
         // Makes the ad roll happen at most once per countdown, even if the setter sees zero more
         // than once.
         bool isShowAd = false;
-        // Tweens the integer a linearly from i down to 0 over t seconds and rewrites the label on
+        // Tweens the integer secondsLeft linearly from seconds down to 0 over duration seconds and rewrites the label on
         // each update; SetTime(5, 5) steps through 5, 4 and so on to 0 at about one per second.
-        d = DG.Tweening.DOTween.
-            To(() => { return a; },
+        countdown = DG.Tweening.DOTween.
+            To(() => { return secondsLeft; },
             value => {
 
-                a = value;
-             p_one_title2.text = "账号禁看广告：" + a.ToString() + "秒";
-            if (a <= 0&&!isShowAd)
+                secondsLeft = value;
+             p_one_title2.text = "账号禁看广告：" + secondsLeft.ToString() + "秒";
+            if (secondsLeft <= 0&&!isShowAd)
             {
                 isShowAd = true;
                 SetShowAdByRate();
             }
         },
-        0, t).SetEase(DG.Tweening.Ease.Linear).OnComplete(delegate ()
+        0, duration).SetEase(DG.Tweening.Ease.Linear).OnComplete(delegate ()
             {
                 Debug.Log("44444444444");
             });

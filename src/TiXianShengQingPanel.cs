@@ -90,11 +90,11 @@ public class TiXianShengQingPanel : MonoBehaviour
         ET.GlobalOperate.SetUIID(transform.Find("PlayerID").GetComponent<UILabel>());
         // The result must already be set on the grandparent TiXianPanel before this panel is
         // enabled, since it is read only here.
-        ET.TiXianPanel TiXianPanelData = transform.parent.parent.GetComponent<ET.TiXianPanel>();
-        string msg = TiXianPanelData.msg;
-        string txMoney = TiXianPanelData.txMoney;
-        int txState = TiXianPanelData.txState;
-        int type = TiXianPanelData.type;
+        ET.TiXianPanel tiXianPanel = transform.parent.parent.GetComponent<ET.TiXianPanel>();
+        string msg = tiXianPanel.msg;
+        string txMoney = tiXianPanel.txMoney;
+        int txState = tiXianPanel.txState;
+        int type = tiXianPanel.type;
         // Assigning onClick replaces any earlier handler, so enabling the panel again does not
         // stack callbacks.
         UIEventListener.Get(transform.Find("CloseBtn").gameObject).onClick = CloseOnClick;

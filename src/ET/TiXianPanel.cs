@@ -148,29 +148,29 @@ namespace ET
            
            
             AndroidUnity.au.RequestServer("uploadLog", "", "log=点击了提现按钮");
-            string tixian_num = GlobalOperate.GetUserData("excuse_video_tixian_num");
+            string videoTiXianNum = GlobalOperate.GetUserData("excuse_video_tixian_num");
             string cashfirst = GlobalOperate.GetUserData("cashfirst");
             if(string.IsNullOrEmpty(cashfirst))
             {
                 cashfirst = "0";
             }
-            if(string.IsNullOrEmpty(tixian_num))
+            if(string.IsNullOrEmpty(videoTiXianNum))
             {
-                tixian_num = "0";
+                videoTiXianNum = "0";
             }
-            int count = int.Parse(tixian_num);
+            int count = int.Parse(videoTiXianNum);
             Debug.Log("count = " + count);
 
-            bool flag = false;
+            bool anySelected = false;
             for(int i = 0; i < _items1.Count; i++)
             {
                 if(_items1[i].value)
                 {
-                    flag = true;
+                    anySelected = true;
                     break;
                 }
             }
-            if(flag == false)
+            if(anySelected == false)
             {
                 ToastManager.Instance.ShowToast("请选择提现金额！");
                 return;
@@ -245,16 +245,16 @@ namespace ET
                     return;
                 }
 
-            bool flag = false;
+            bool anySelected = false;
             for(int i = 0; i < _items2.Count; i++)
             {
                 if(_items2[i].value)
                 {
-                    flag = true;
+                    anySelected = true;
                     break;
                 }
             }
-             if(flag == false)
+             if(anySelected == false)
             {
                 ToastManager.Instance.ShowToast("请选择提现金额！");
                 return;
@@ -281,10 +281,10 @@ namespace ET
             {
                 return;
             }
-            if(!transform.parent.transform.Find("XianShiPanel").gameObject.activeSelf)
+            if(!transform.parent.Find("XianShiPanel").gameObject.activeSelf)
             {
                 AndroidUnity.au.RequestServer("uploadLog", "", "log=点击了前往赚钱按钮");
-                transform.parent.transform.Find("XianShiPanel").gameObject.SetActive(true);
+                transform.parent.Find("XianShiPanel").gameObject.SetActive(true);
             }
         }
 
@@ -333,9 +333,8 @@ namespace ET
             GlobalOperate.SetUserData("guanggao_jiange_cd_t", "0");
             GlobalOperate.SetUserData("show_qq", JsonOperation.GetJsonData(str, "show_qq"));
             GlobalOperate.SetUserData("qq_group", JsonOperation.GetJsonData(str, "qq_group"));
-            string show_qq1 = GlobalOperate.GetUserData("show_qq");
-            string qq_group1 = GlobalOperate.GetUserData("qq_group");
-            int state = int.Parse(show_qq1);
+            string showQQ = GlobalOperate.GetUserData("show_qq");
+            int state = int.Parse(showQQ);
             if (state != 0)
             {
                 if (state == 1)
@@ -519,8 +518,8 @@ namespace ET
         if(int.Parse(code) == 0)
         {
             //提现成功
-            string blance = JsonOperation.GetJsonData(str, "balance");
-            SetCashShiWan(blance);
+            string balance = JsonOperation.GetJsonData(str, "balance");
+            SetCashShiWan(balance);
             msg = "恭喜提现成功！";
             txState = 1;
             type = 2;
@@ -534,8 +533,7 @@ namespace ET
         else
         {
 
-            string msg = JsonOperation.GetJsonData(str, "errmsg");
-            this.msg = msg;
+            msg = JsonOperation.GetJsonData(str, "errmsg");
             txState = 2;
             type = 2;
             transform.Find("Panel/TiXianApplyPanel").gameObject.SetActive(true);
@@ -576,8 +574,7 @@ namespace ET
         else
         {
             VideoInfo.SetClear();
-            string msg = JsonOperation.GetJsonData(str, "errmsg");
-            this.msg = msg;
+            msg = JsonOperation.GetJsonData(str, "errmsg");
             Debug.Log(msg);
             txState = 2;
             txMoney = "";
@@ -603,9 +600,8 @@ namespace ET
         {
             GlobalOperate.SetUserData("pop_qq", JsonOperation.GetJsonDataForDataKey(str, "pop_qq"));
             GlobalOperate.SetUserData("qq_group", JsonOperation.GetJsonDataForDataKey(str, "qq_group"));
-            string popqq = GlobalOperate.GetUserData("pop_qq");
-            string qqGroup = GlobalOperate.GetUserData("qq_group"); 
-            int isQQ = int.Parse(popqq);
+            string popQQ = GlobalOperate.GetUserData("pop_qq");
+            int isQQ = int.Parse(popQQ);
             Debug.Log("pop_qq的状态为：" + isQQ);
             if(isQQ == 0)
             {
@@ -631,8 +627,7 @@ namespace ET
         else
         {
             VideoInfo.SetClear();
-            string msg = JsonOperation.GetJsonData(str, "errmsg");
-            this.msg = msg;
+            msg = JsonOperation.GetJsonData(str, "errmsg");
             Debug.Log(msg);
             txState = 2;
             txMoney = "";
@@ -694,25 +689,24 @@ namespace ET
         {
             List<Dictionary<string, string>> dclist = JsonOperation.GetJsonDataForArray(str, "data", new string[]{"id", "price", "$count", "limit"});
             // 加载提现类型，目前只有一种微信提现
-            List<Dictionary<string, string>> dcType = JsonOperation.GetJsonDataForArray(str, "tx_type", new string[]{"id"});
-            this.dcType = dcType;
+            dcType = JsonOperation.GetJsonDataForArray(str, "tx_type", new string[]{"id"});
             tixian_num = float.Parse(tiXian);
             //试玩金额数据，目前前端写死提示
-            string[] tips = {"id","price", "count", "limit"};
-            string[] descs ={"0.3", "1", "3", "5", "10", "50"};
+            string[] keys = {"id","price", "count", "limit"};
+            string[] prices ={"0.3", "1", "3", "5", "10", "50"};
             List<Dictionary<string, string>> dcList2 = new List<Dictionary<string, string>>();
-            for(int i=0;i < descs.Length; i++)
+            for(int i=0;i < prices.Length; i++)
             {
                 var zidian = new Dictionary<string, string>();
-                for(int j = 0; j < tips.Length; j++)
+                for(int j = 0; j < keys.Length; j++)
                 {
                     if(j == 1)
                     {
-                        zidian.Add(tips[j], descs[i]);
+                        zidian.Add(keys[j], prices[i]);
                     }
                     else
                     {
-                        zidian.Add(tips[j], "0");
+                        zidian.Add(keys[j], "0");
                     }
                 }
                 dcList2.Add(zidian);

@@ -87,16 +87,16 @@ public class UILoginPanel : MonoBehaviour
                 try
                 {
                     string[] versionStr = urlInfo.Split('.');
-                    int a0 = int.Parse(versionStr[0].ToString());
-                    int a1 = int.Parse(versionStr[1].ToString());
-                    int a2 = int.Parse(versionStr[2].ToString());
+                    int a0 = int.Parse(versionStr[0]);
+                    int a1 = int.Parse(versionStr[1]);
+                    int a2 = int.Parse(versionStr[2]);
 
                     string androidVersion = AndroidUnity.au.GetVersion();
                     Debug.Log(androidVersion);
                     string[] androidVersionStr = androidVersion.Split('.');
-                    int b0 = int.Parse(androidVersionStr[0].ToString());
-                    int b1 = int.Parse(androidVersionStr[1].ToString());
-                    int b2 = int.Parse(androidVersionStr[2].ToString());
+                    int b0 = int.Parse(androidVersionStr[0]);
+                    int b1 = int.Parse(androidVersionStr[1]);
+                    int b2 = int.Parse(androidVersionStr[2]);
 
                     Debug.Log(url);
                     //需要大更新
@@ -354,19 +354,18 @@ public class UILoginPanel : MonoBehaviour
             ToastManager.Instance.ShowToast("请查看并同意用户协议和隐私政策！");
         }
     }
-    public void AndroidCallBackByWXLogin(string bol) {
+    public void AndroidCallBackByWXLogin(string granted) {
         
         if (AndroidUnity.au.GetIsPut())
         {
             return;
         }
-        if (int.Parse(bol) == 0) {
+        if (int.Parse(granted) == 0) {
             ToastManager.Instance.ShowToast("应用需要相应的权限，否则无法正常使用！");
             return ;
         }
         Debug.Log("XieYiCheck.valueXieYiCheck.valueXieYiCheck.valueXieYiCheck.value的值5：");
-        bool isPermission = false;
-        isPermission = AndroidUnity.au.GetAndroidJO().CallStatic<bool>("GetIsPermissions");
+        bool isPermission = AndroidUnity.au.GetAndroidJO().CallStatic<bool>("GetIsPermissions");
         Debug.Log("XieYiCheck.valueXieYiCheck.valueXieYiCheck.valueXieYiCheck.value的值6：");
         if (!isPermission)
         {

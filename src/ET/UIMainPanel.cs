@@ -53,8 +53,8 @@ namespace ET
         }
         public void WinTouShiDaoJu()
         {
-            int index = UnityEngine.Random.Range(0, 10);
-            if (index <= 3)
+            int randomNum = UnityEngine.Random.Range(0, 10);
+            if (randomNum <= 3)
             {
                 ByteDance.Union.ToastManager.Instance.ShowToast("恭喜您赢得了一个透视道具！");
                 SetTouShiAdd(1);
@@ -384,14 +384,13 @@ namespace ET
         public void ShowQQEnter()
         {
             string showQQ = GlobalOperate.GetUserData("show_qq");
-            string groupNum = GlobalOperate.GetUserData("qq_group");
 
-            int qqNum = int.Parse(showQQ == "" ? "-1" : showQQ);
-            if (qqNum == 0)
+            int showQQType = int.Parse(showQQ == "" ? "-1" : showQQ);
+            if (showQQType == 0)
             {
                 enterQQ.gameObject.SetActive(false);
             }
-            else if (qqNum == 1)
+            else if (showQQType == 1)
             {
                 enterQQ.gameObject.SetActive(true);
             }
@@ -419,9 +418,9 @@ namespace ET
                 return;
             }
             AndroidUnity.au.RequestServer("uploadLog", "", "log=点击限时任务按钮", true);
-            if (!transform.transform.Find("XianShiPanel").gameObject.activeSelf)
+            if (!transform.Find("XianShiPanel").gameObject.activeSelf)
             {
-                transform.transform.Find("XianShiPanel").gameObject.SetActive(true);
+                transform.Find("XianShiPanel").gameObject.SetActive(true);
                 MainGameUI.instance.SetCorPause();
             }
         }

@@ -42,7 +42,7 @@ namespace ET
             Debug.Log("-------------------------------");
             Debug.Log(label1);
             label2 = transform.Find("Label2").GetComponent<UILabel>();
-            UIEventListener.Get(qianWanggBtn.gameObject).onClick = QiangWangOnClick;
+            UIEventListener.Get(qianWanggBtn.gameObject).onClick = QianWangOnClick;
         }
 
         // Use this for initialization
@@ -95,8 +95,7 @@ namespace ET
                         }
                         else
                         {
-                            Texture t = DownloadHandlerTexture.GetContent(uwr);
-                            touxiang.mainTexture = t;
+                            touxiang.mainTexture = DownloadHandlerTexture.GetContent(uwr);
                         }
                     }
                     else
@@ -145,7 +144,7 @@ namespace ET
         /// <summary>
         /// Clicks are dropped whenever GlobalOperate.SetIsCanBtn returns false.
         /// </summary>
-        private void QiangWangOnClick(GameObject go)
+        private void QianWangOnClick(GameObject go)
         {
 
             if (!GlobalOperate.SetIsCanBtn())

@@ -150,7 +150,7 @@ namespace ByteDance.Union
         /// <summary>
         /// 控制功能分发
         /// </summary>
-        public void FunctionDispatch(string itemNameId)
+        public void FunctionDispatch(string command)
         {
             // When AndroidUnity.au.GetIsPut() is true, every command is ignored, including the
             // settings and test-tool commands.
@@ -163,7 +163,7 @@ namespace ByteDance.Union
 
             // Command strings must match exactly. An unknown string falls through the switch and
             // does nothing.
-            switch (itemNameId)
+            switch (command)
             {
                 case "native_render":
                     LoadNormalNativeAd();
@@ -498,11 +498,11 @@ namespace ByteDance.Union
                 string preEcpm = ABURewardVideoAd.GetPreEcpm();
                 string ritID = ABURewardVideoAd.GetAdNetworkRitId();
                 string adnName = ABURewardVideoAd.GetAdRitInfoAdnName();
-                int building = ABURewardVideoAd.GetBildingByShowEcpm();
+                int biddingType = ABURewardVideoAd.GetBildingByShowEcpm();
                 Debug.Log("<Unity Log关闭后的ECPM>..., ecpm:" + preEcpm
                     + ",  ritID:" + ritID + ",  adnName:" + adnName);
                 VideoInfo.ecpm = preEcpm;
-                VideoInfo.reqBiddingType = building+"";
+                VideoInfo.reqBiddingType = biddingType+"";
                 VideoInfo.platformName = adnName;
                 VideoInfo.aid = ritID;
                 #endregion
@@ -1386,10 +1386,10 @@ namespace ByteDance.Union
             // The full interstitial takes only a code id, the user id string (empty when the user
             // data is null), and a callback. No ABUAdUnit is built here.
             uuid = AdInfo.CQP; 
-            string uuidghor = GlobalOperate.GetUserData("id")+"";
+            string userId = GlobalOperate.GetUserData("id")+"";
             ABUInterstitialFullAd.LoadInterstitialFullAd(
                 uuid, //广告位id
-                uuidghor, //可选
+                userId, //可选
                 new InterstitialFullAdCallback(this));
         }
 
@@ -1943,7 +1943,7 @@ namespace ByteDance.Union
             {
                 // Progress is a fraction computed in double. Example: currBytes 512 and totalBytes
                 // 2048 log 0.25. A totalBytes of 0 gives NaN or Infinity instead of an exception.
-                string _message = "AppDownload Active---appName:" + appName + "; progress:"+((double)currBytes/(double) totalBytes);
+                string _message = "AppDownload Active---appName:" + appName + "; progress:"+((double)currBytes/totalBytes);
                 Debug.Log("<Unity Log>..." + _message);
             }
 

@@ -5,6 +5,6 @@ namespace ByteDance.Union
 {
     public interface IFunctionDispatcher
     {
-        void FunctionDispatch(string itemNameId);
+        void FunctionDispatch(string command);
     }
 }
