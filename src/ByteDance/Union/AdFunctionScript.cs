@@ -1440,8 +1440,8 @@ namespace ByteDance.Union
             {
                 Debug.Log("<Unity Log>...OnInterstitialFullAdLoad");
                 // Same handling as the load callback. When both callbacks fire with
-                // isInterstitalFullAdShow true, two show commands are sent, but the second one
-                // fails the flag check after the first show clears the flag.
+                // isInterstitalFullAdShow true, two show commands are sent; this one sets the flag
+                // again first, so only ABUInterstitialFullAd.isReady() can refuse the second.
                 interstitialFullAdLoadSuccess = true;
                 if (Singeton<AdFunctionScript>.Instance.isInterstitalFullAdShow)
                 {
@@ -1476,7 +1476,8 @@ namespace ByteDance.Union
             public void OnAdShow()
             {
                 Debug.Log("<Unity Log>...InterstitialAd OnAdShow");
-                // Cleared on show, so the automatic show paths cannot display the same ad twice.
+                // Cleared on show; the cached callback sets it again, so isReady() is what stops a
+                // second automatic show of the same ad.
                 interstitialFullAdLoadSuccess = false;
 
                 #region ECPM验证
