@@ -89,8 +89,9 @@ public class ThreeLevelPanel : MonoBehaviour
         // Makes the ad roll happen at most once per countdown, even if the setter sees zero more
         // than once.
         bool isShowAd = false;
-        // Tweens the integer secondsLeft linearly from seconds down to 0 over duration seconds and rewrites the label on
-        // each update; SetTime(5, 5) steps through 5, 4 and so on to 0 at about one per second.
+        // Tweens the integer secondsLeft linearly from seconds down to 0 over duration seconds and
+        // rewrites the label on each update; SetTime(5, 5) steps through 5, 4 and so on to 0 at
+        // about one per second.
         countdown = DG.Tweening.DOTween.
             To(() => { return secondsLeft; },
             value => {
